@@ -1,0 +1,19 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+[RequireComponent(typeof(Button))]
+public class ButtonClickSound : MonoBehaviour {
+
+    private Button btn;
+
+    private void Awake()
+    {
+        btn = GetComponent<Button>();
+        btn.onClick.AddListener(() => ClickSound());
+    }
+
+    protected virtual void ClickSound()
+    {
+        Singleton<SoundManager>.Instance.PlayButtonClick();
+    }
+}

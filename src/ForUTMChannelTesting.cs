@@ -1,0 +1,21 @@
+/*
+ * On Awake it subscribes to Firebase dynamic link events, and each received link's original URL is
+ * logged with the sender's string form.
+ */
+using UnityEngine;
+
+
+public class ForUTMChannelTesting : MonoBehaviour
+{
+	private void Awake()
+	{
+		Firebase.DynamicLinks.DynamicLinks.DynamicLinkReceived += OnDynamicLink;
+	}
+
+	void OnDynamicLink(object arg1, Firebase.DynamicLinks.ReceivedDynamicLinkEventArgs args)
+	{
+		var receivedDynamicLink = args;
+		Debug.LogWarning("XXXXXXXXXXXXXX");
+		Debug.LogFormat("Received dynamic link {0} ;;; {1}", receivedDynamicLink.ReceivedDynamicLink.Url.OriginalString, arg1.ToString());
+	}
+}

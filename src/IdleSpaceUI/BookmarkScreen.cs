@@ -1,0 +1,6 @@
+namespace IdleSpaceUI
+{
+	public class BookmarkScreen : BookmarkTypeDependent
+	{
+	}
+}

@@ -1,0 +1,194 @@
+using System;
+using System.Collections;
+using System.Text;
+using JalvoVio;
+using RV;
+using SimpleJSON;
+using UnityEngine;
+using System.Collections.Generic;
+using System.Linq;
+
+public class RemoteECPM : MonoBehaviour
+{
+	private enum AdType
+	{
+		Interstitial,
+		RewardedVideo
+	}
+
+	private const float REREQUEST_AFTER_SEC = 60f;
+
+	private const int REREQUEST_TRIES = 3;
+
+	private const float ONE_DAY = 86400f;
+
+	[SerializeField]
+	private string gameFolder;
+
+	[SerializeField]
+	private string countrySecretPass;
+
+	[SerializeField]
+	private string ecpmSecretPass;
+
+	private UTF8Encoding encoder;
+
+	private HttpRequest staticRequest;
+
+	private HttpRequest videoRequest;
+
+	private HttpRequest countryRequest;
+
+	private int rerequestCounter;
+
+	private void Awake()
+	{
+		encoder = new UTF8Encoding();
+		countryRequest = base.gameObject.AddComponent<HttpRequest>();
+		staticRequest = base.gameObject.AddComponent<HttpRequest>();
+		videoRequest = base.gameObject.AddComponent<HttpRequest>();
+		countryRequest.OnRequestFinished += OnCountryRequestFinished;
+		staticRequest.OnRequestFinished += OnEcpmStaticRequestFinished;
+		videoRequest.OnRequestFinished += OnEcpmRewardedRequestFinished;
+	}
+
+	private void Start()
+	{
+		SubscribeReporters();
+		TimeSpan timeSpan = DateTime.UtcNow - DeviceData.EcpmDownloadedDate;
+		if (timeSpan.TotalSeconds > 86400.0)
+		{
+			Debug.Log("ECPM: Start to download ECPM ; seconds from last downloading :  " + timeSpan.TotalSeconds);
+			countryRequest.SendRequest(RV.RV.CountryURL);
+		}
+	}
+
+	private void SubscribeReporters()
+	{
+		AdAdapter.Instance.OnIntersistialStarted += delegate
+		{
+			float ecpmStatic = DeviceData.EcpmStatic;
+			float num = ecpmStatic / 1000f;
+			float num2 = RV.RV.EcpmStaticGlobalModifier;
+			float revenue = num * num2;
+			SelbeDor.Transaction.Ecpm.Interstitial.LogTransaction(revenue, DeviceData.EcpmCountryCode, DeviceData.HerokuHttpCode, DeviceData.S3StaticHttpCode);
+		};
+		AdAdapter.Instance.OnRewardedVideoStarted += delegate
+		{
+			float ecpmStatic = DeviceData.EcpmRewarded;
+			float num = ecpmStatic / 1000f;
+			float num2 = RV.RV.EcpmRewardedGlobalModifier;
+			float revenue = num * num2;
+			SelbeDor.Transaction.Ecpm.RewardedVideo.LogTransaction(revenue, DeviceData.EcpmCountryCode, DeviceData.HerokuHttpCode, DeviceData.S3VideoHttpCode);
+		};
+	}
+
+	private void OnCountryRequestFinished()
+	{
+		string p_errorMessage = countryRequest.p_errorMessage;
+		bool flag = countryRequest.p_error == HttpRequest.RequestError.NONE;
+		if (flag)
+		{
+			string text = ExtractAndDecodeField(countryRequest.p_fileData, countrySecretPass, "country");
+			DeviceData.EcpmCountryCode = text;
+			staticRequest.SendRequest(GetLink(AdType.Interstitial, text));
+			videoRequest.SendRequest(GetLink(AdType.RewardedVideo, text));
+			DeviceData.HerokuHttpCode = countryRequest.p_httpResponseCode;
+		}
+		else
+		{
+			Debug.LogWarning("ECPM: Cannot download json with Country info: withError:: " + p_errorMessage);
+			if (rerequestCounter++ < 3)
+			{
+				StartCoroutine(WaitAndRerequestCountry());
+			}
+		}
+	}
+
+	private IEnumerator WaitAndRerequestCountry()
+	{
+		yield return CommonMethods.WaitForUnscaledSeconds(60f);
+		countryRequest.SendRequest(RV.RV.CountryURL);
+	}
+
+	private void OnEcpmStaticRequestFinished()
+	{
+		string p_errorMessage = staticRequest.p_errorMessage;
+		bool flag = staticRequest.p_error == HttpRequest.RequestError.NONE;
+		if (flag)
+		{
+			DeviceData.EcpmDownloadedDate = DateTime.UtcNow;
+			DeviceData.EcpmStatic = ExtractEcpm(staticRequest.p_fileData, RV.RV.EcpmStaticGlobalModifier);
+			DeviceData.S3StaticHttpCode = staticRequest.p_httpResponseCode;
+		}
+		else
+		{
+			Debug.LogWarning("ECPM: Cannot download json with Static ECPM info: withError:: " + p_errorMessage);
+		}
+	}
+
+	private void OnEcpmRewardedRequestFinished()
+	{
+		string p_errorMessage = videoRequest.p_errorMessage;
+		bool flag = videoRequest.p_error == HttpRequest.RequestError.NONE;
+		if (flag)
+		{
+			DeviceData.EcpmDownloadedDate = DateTime.UtcNow;
+			DeviceData.EcpmRewarded = ExtractEcpm(videoRequest.p_fileData, RV.RV.EcpmRewardedGlobalModifier);
+			DeviceData.S3VideoHttpCode = videoRequest.p_httpResponseCode;
+		}
+		else
+		{
+			Debug.LogWarning("ECPM: Cannot download json with Rewarded ECPM info: withError:: " + p_errorMessage);
+		}
+	}
+
+	private float ExtractEcpm(byte[] httpBytes, float modifierVal)
+	{
+		float result;
+		string s = ExtractAndDecodeField(httpBytes, ecpmSecretPass, "ecpm");
+		bool flag = float.TryParse(s, out result);
+		if (flag)
+		{
+			Debug.Log("ECPM: Ecpm decoded : " + result + " : will multiply by " + modifierVal);
+			return result;
+		}
+		Debug.LogWarning("ECPM: Cannot decode json with ecpm " + Encoding.UTF8.GetString(httpBytes) + "result " + result);
+		return 0f;
+	}
+
+	private string ExtractAndDecodeField(byte[] httpBytes, string secretPass, string fieldKey)
+	{
+		try
+		{
+			string jsonString = Encoding.UTF8.GetString(httpBytes);
+			JSONNode jSONNode = JSONNode.Parse(jsonString);
+			string pepper = jSONNode["pepper"].Value;
+			string salt = jSONNode["salt"].Value;
+			string text = jSONNode[fieldKey].Value;
+			string decryptedBase64Value = VigenereCipher.Decode(FromBase64(text), salt + secretPass);
+			string text2 = decryptedBase64Value.Replace(pepper, string.Empty);
+			return text2;
+		}
+		catch (Exception ex)
+		{
+			Debug.LogWarning("ECPM: Cannot decode json with ecpm " + ex.Message);
+			return string.Empty;
+		}
+	}
+
+	private string GetLink(AdType adType, string countryCode)
+	{
+		string baseEcpmURL = RV.RV.BaseEcpmURL;
+		string text = baseEcpmURL.CombineUrl(gameFolder);
+		text = text.CombineUrl(PlatformRecognition.IsAndroidDevice ? "android" : "ios");
+		text = text.CombineUrl(adType.ToString());
+		return text.CombineUrl(countryCode + ".json");
+	}
+
+	private string FromBase64(string encodedUTF8Uri)
+	{
+		byte[] bytes = encoder.GetBytes(encodedUTF8Uri.Replace('_', '/').Replace('-', '+'));
+		return encoder.GetString(bytes);
+	}
+}

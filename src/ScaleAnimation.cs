@@ -1,0 +1,20 @@
+using UnityEngine;
+
+public class ScaleAnimation : BaseAnimation {
+
+    [SerializeField] protected AnimationCurve scaleCurve;
+    [SerializeField] protected Vector3 from;
+    [SerializeField] protected Vector3 to;
+   
+    protected override void Init()
+    {
+        
+    }
+
+    protected override void Calculate(float phase)
+    {
+        Vector3 scale = Vector3.LerpUnclamped(from, to, scaleCurve.Evaluate(phase));
+        transform.localScale = scale;
+    }
+
+}

@@ -1,0 +1,33 @@
+using System.Collections.Generic;
+using UnityEngine;
+using DG.Tweening;
+
+public class WorldsCoversVisualManager : MonoBehaviour
+{
+    [SerializeField] List<BeforeUnlockScreenVisualItem> beforeUnlockScreens = null;
+
+
+    void Start()
+    {
+        int count = 1;
+
+		foreach (var item in beforeUnlockScreens)
+        {
+            item.Init(count);
+            count++;
+        }
+    }
+
+    void Update()
+    {
+        CheckUnlockScreenActivation();
+    }
+
+    void CheckUnlockScreenActivation()
+    {
+        int worldIndex = CachedPlayerData.CachedWorldID;
+
+        if (worldIndex != 0 && beforeUnlockScreens[worldIndex - 1].gameObject.activeSelf)
+            beforeUnlockScreens[worldIndex - 1].gameObject.SetActive(false);
+    }
+}
