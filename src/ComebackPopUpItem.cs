@@ -1,5 +1,4 @@
 using JalvoVio;
-using SpaceClicker_StateMachine;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,4 +1,3 @@
-using DBs;
 using SpaceClicker_Core;
 using UnityEngine;
 using UnityEngine.UI;
@@ -19,7 +18,7 @@ public class DebugBonusButtonsController : MonoBehaviour
         else
         {
             DebugMethods.SetSpeedUpBonusActive(true);
-            DebugMethods.SetSpeedUpBonustimeLeft(CommonSettings.SpeedUpBonusTime);
+            DebugMethods.SetSpeedUpBonustimeLeft(DBs.CommonSettings.SpeedUpBonusTime);
         }
 
         Refresh();
@@ -36,9 +35,9 @@ public class DebugBonusButtonsController : MonoBehaviour
         }
         else
         {
-            CommonSettings.CurrentFortuneWheelBonusMultiplier = FortuneWheelBonus.X4;
+            DBs.CommonSettings.CurrentFortuneWheelBonusMultiplier = FortuneWheelBonus.X4;
             DebugMethods.SetFortuneWheelBonusActive(true);
-            DebugMethods.SetFortuneWheelBonusTimeLeft(CommonSettings.FortuneWheelBonusTime);
+            DebugMethods.SetFortuneWheelBonusTimeLeft(DBs.CommonSettings.FortuneWheelBonusTime);
         }
 
         Refresh();

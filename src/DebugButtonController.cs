@@ -1,4 +1,3 @@
-using DBs;
 using UnityEngine;
 
 [ExecuteInEditMode]
@@ -8,9 +7,9 @@ public class DebugButtonController : MonoBehaviour
 
     private void Update()
     {
-        if (BuildSettingsDB.DebugButtonActive != body.gameObject.activeSelf)
+        if (DBs.BuildSettingsDB.DebugButtonActive != body.gameObject.activeSelf)
         {
-            body.gameObject.SetActive(BuildSettingsDB.DebugButtonActive);
+            body.gameObject.SetActive(DBs.BuildSettingsDB.DebugButtonActive);
         }
     }
 }

@@ -1,9 +1,6 @@
 using System;
 using System.Collections;
-using CrimsonCommon;
 using JalvoVio;
-using DBs;
-using SpaceClicker_StateMachine;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -47,10 +44,10 @@ public class FortuneWheelController : MonoBehaviour
     private void Start()
     {
         OnFortuneWheelRewardClaimedAction += OnFortuneWheelRewardClaimed;
-        board.transform.eulerAngles = new Vector3(0, 0, DeviceData.LastFortuneWheelAngle);
+        board.transform.eulerAngles = new Vector3(0, 0, (float)DeviceData.LastFortuneWheelAngle);
         spinning = false;
         anglePerItem = 360 / fortuneWheelPieces.Count;
-        newFortuneWheelBonus = CommonSettings.CurrentFortuneWheelBonusMultiplier;
+        newFortuneWheelBonus = DBs.CommonSettings.CurrentFortuneWheelBonusMultiplier;
         Refresh();
     }
 
@@ -66,7 +63,7 @@ public class FortuneWheelController : MonoBehaviour
 
     private void OnFortuneWheelRewardClaimed()
     {
-        newFortuneWheelBonus = CommonSettings.CurrentFortuneWheelBonusMultiplier;
+        newFortuneWheelBonus = DBs.CommonSettings.CurrentFortuneWheelBonusMultiplier;
         Refresh();
     }
 
@@ -125,13 +122,13 @@ public class FortuneWheelController : MonoBehaviour
         {
             var fortuneWheel =
                 fortuneWheelPieces.FindAll(x => x.Multiplier == 4);
-            var randomElement = CrimsonCommon.RandomExtensions.RandomElement(fortuneWheel);
+            var randomElement = RandomExtensions.RandomElement(fortuneWheel);
             bonusIndex = fortuneWheelPieces.IndexOf(randomElement);
         }
 
         float deviation = Random.Range(-centerDeviation, centerDeviation);
 
-        CommonSettings.CurrentFortuneWheelBonusMultiplier =
+        DBs.CommonSettings.CurrentFortuneWheelBonusMultiplier =
             (FortuneWheelBonus) (fortuneWheelPieces[bonusIndex].Multiplier - 1);
         float angle = -(360 * rotationsPerSecond * rotationTime + anglePerItem + 1) +
                       bonusIndex * anglePerItem + anglePerItem / 2 +
@@ -148,12 +145,12 @@ public class FortuneWheelController : MonoBehaviour
                 new ObjectWithProbability<int>(4, 0.2f)
         };
 
-        int winningMultiplier = CrimsonCommon.RandomExtensions.RandomWithProbability(randomizerElements);
+        int winningMultiplier = RandomExtensions.RandomWithProbability(randomizerElements);
 
         var fortuneWheel =
             fortuneWheelPieces.FindAll(x => x.Multiplier == winningMultiplier);
 
-        var randomElement = CrimsonCommon.RandomExtensions.RandomElement(fortuneWheel);
+        var randomElement = RandomExtensions.RandomElement(fortuneWheel);
         return fortuneWheelPieces.IndexOf(randomElement);
     }
 
@@ -193,7 +190,7 @@ public class FortuneWheelController : MonoBehaviour
 
         DeviceData.LastFortuneWheelAngle = board.transform.eulerAngles.z;
         Singleton<PopUPManager>.Instance.TryDisplayFortuneWheelPopUp(true,
-            (int) CommonSettings.CurrentFortuneWheelBonusMultiplier + 1);
+            (int) DBs.CommonSettings.CurrentFortuneWheelBonusMultiplier + 1);
         Refresh();
     }
 }

@@ -101,7 +101,7 @@ public class HttpRequest : MonoBehaviour {
     /// Only one request is tracked: a new call replaces m_wwwRequest, so an earlier one is no
     /// longer polled or reported.
     /// </summary>
-    public void SendRequest(string url, float timeout, WWWForm form = null)
+    public void SendRequest(string url, float timeout = 5f, WWWForm form = null)
     {
         m_timeout = timeout;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Security.Cryptography;
 using UnityEngine;
-using DBs;
 using SelbeDor;
 using Firebase.Analytics;
 

@@ -1,3 +1,4 @@
+using PmUtil;
 using UnityEngine;
 
 public class ScaleAnimation : BaseAnimation {

@@ -1,4 +1,4 @@
-using SelbeDor.Offers.RateMe;
+using static SelbeDor.Offers.RateMe;
 using SpaceClicker_Core;
 using UnityEngine;
 using UnityEngine.UI;

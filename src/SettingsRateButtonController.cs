@@ -1,4 +1,4 @@
-using SelbeDor.Offers.RateMe;
+using static SelbeDor.Offers.RateMe;
 using Sirenix.OdinInspector;
 using UnityEngine;
 using UnityEngine.UI;

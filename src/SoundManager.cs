@@ -1,4 +1,3 @@
-using Crimson;
 using RV;
 using SpaceClicker_Core;
 using UnityEngine;

@@ -66,8 +66,8 @@ public class SpeedUpVisualManager : MonoBehaviour
 
     private IEnumerator SpeedUpBonusActivated()
     {
-        float animationTime = DBs.CommonSettings.SpeedUpBonusTime;
-        float timeLeft = IdleCoreManager.UIReader.GetSpeedUpBonusTimeLeft();
+        float animationTime = (float)DBs.CommonSettings.SpeedUpBonusTime;
+        float timeLeft = (float)IdleCoreManager.UIReader.GetSpeedUpBonusTimeLeft();
 
         isAnimating = true;
         trail.gameObject.SetActive(true);
@@ -76,7 +76,7 @@ public class SpeedUpVisualManager : MonoBehaviour
         while (timeLeft > 0)
         {
             Color destinationTrailColor = DBs.UIVisuals.UIVisualInfos[CachedPlayerData.CachedWorldID].SpeedUpButtonTrailBG;
-            timeLeft = IdleCoreManager.UIReader.GetSpeedUpBonusTimeLeft();
+            timeLeft = (float)IdleCoreManager.UIReader.GetSpeedUpBonusTimeLeft();
 
             double currentAnimationSecond = animationTime - timeLeft;
             float angle = -360 * (float)(currentAnimationSecond / animationTime);

@@ -1,8 +1,7 @@
 using System;
 using System.Collections;
-using SelbeDor.Onboarding;
+using static SelbeDor.Onboarding;
 using UnityEngine;
-using DBs;
 
 public class TimeCounterAndRetentionReporter : MonoBehaviour
 {

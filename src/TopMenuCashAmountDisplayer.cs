@@ -2,6 +2,7 @@
  * Every frame, rewrites the coin label with the cash value on one line and its suffix name below
  * it, wrapped in a TextMeshPro size tag of suffixSize.
  */
+using SpaceClicker_Core;
 using TMPro;
 using UnityEngine;
 

@@ -1,7 +1,6 @@
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
-using MoreMountains.NiceVibrations;
 using SpaceClicker_Core;
 using JalvoVio;
 

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using SelbeDor.Onboarding.Milestones;
+using static SelbeDor.Onboarding.Milestones;
 using SpaceClicker_Core;
 using UnityEngine;
 

@@ -1,6 +1,5 @@
 using System;
 using JalvoVio.Internal.Ads;
-using DBs;
 using UnityEngine;
 using UnityEngine.Serialization;
 using RV;
@@ -38,7 +37,7 @@ namespace JalvoVio
         protected override void Awakened()
         {
             string id = null;
-            if (BuildSettingsDB.AdAdapterSettings.adsType == AdAdapterSettings.AdsType.Dummy || PlatformRecognition.IsEditor)
+            if (DBs.BuildSettingsDB.AdAdapterSettings.adsType == AdAdapterSettings.AdsType.Dummy || PlatformRecognition.IsEditor)
             {
                 gameObject.AddComponent<AdDummyImplementation>();
             }
@@ -94,12 +93,12 @@ namespace JalvoVio
             
             var premiumAfterInterstitial = lastTimeInterstitialShowed.TotalSeconds > RV.RV.AdsFreeTimeAfterLastInterstitialShowed;
             
-            return (AllowInterstitials && premiumOverInstallation && premiumOverLaunch && premiumAfterInterstitial) || BuildSettingsDB.AdAdapterSettings.showAlways;
+            return (AllowInterstitials && premiumOverInstallation && premiumOverLaunch && premiumAfterInterstitial) || DBs.BuildSettingsDB.AdAdapterSettings.showAlways;
         }
 
         public bool IsInterstitialReady()
         {
-                var isAnInterstitialReadyFlag = BuildSettingsDB.AdAdapterSettings.adsType != AdAdapterSettings.AdsType.Demo;
+                var isAnInterstitialReadyFlag = DBs.BuildSettingsDB.AdAdapterSettings.adsType != AdAdapterSettings.AdsType.Demo;
                 var isTimeToShowInterstitialFlag = IsTimeToShowInterstitial();
                 var isAdsInterfaceExists = m_adsInterface != null;
                 var isInterstitialLoaded = isAdsInterfaceExists && m_adsInterface.IsFullScreenAdLoaded();

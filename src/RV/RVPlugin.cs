@@ -1,4 +1,3 @@
-using Crimson;
 using Firebase;
 using Firebase.RemoteConfig;
 using Sirenix.OdinInspector;

@@ -40,6 +40,11 @@ namespace SelbeDor
                 LogEvent(categoryName, actionName, LabelName, 0);
             }
 
+            public static void LogEvent(string categoryName, string actionName, string labelName)
+            {
+                LogEvent(categoryName, actionName, labelName, 0);
+            }
+
             protected static void LogTransaction(float estimatedIncome)
             {
                 LogAnalyticsTransaction(estimatedIncome);

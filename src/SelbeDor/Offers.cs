@@ -1,4 +1,4 @@
-using CA;
+using static SelbeDor.CA;
 
 namespace SelbeDor
 {

@@ -1,5 +1,4 @@
-using CA;
-using DBs;
+using static SelbeDor.CA;
 using System.Collections.Generic;
 
 namespace SelbeDor

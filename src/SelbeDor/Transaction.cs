@@ -1,5 +1,4 @@
-using CA;
-using DBs;
+using static SelbeDor.CA;
 using System.Collections.Generic;
 
 namespace SelbeDor
@@ -26,7 +25,7 @@ namespace SelbeDor
                     var dictionary = new Dictionary<string, object>()
                     {
                         { "product", product },
-                        { "price", InAppDB.GetInAppInfo(product).Price }
+                        { "price", DBs.InAppDB.GetInAppInfo(product).Price }
                     };
 
                     LogEvent(CategoryName,

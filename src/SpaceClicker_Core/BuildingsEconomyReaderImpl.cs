@@ -7,7 +7,6 @@
  * and adds the resulting rates. Nothing is cached, so every call reflects the progress state at
  * that moment.
  */
-using SpaceClicker_Core.DataBase;
 using System;
 
 namespace SpaceClicker_Core

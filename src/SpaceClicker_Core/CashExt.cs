@@ -4,7 +4,6 @@
  * constructor by splitting the value into a power of a thousand and a short number. The matching
  * suffix and full name are then looked up in the money info table.
  */
-using SpaceClicker_Core.DataBase;
 using System;
 using System.Collections.Generic;
 using System.Linq;

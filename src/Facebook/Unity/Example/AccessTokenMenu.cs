@@ -2,7 +2,6 @@
  * Draws a button that asks the Facebook SDK to refresh the current access token and passes the
  * result to HandleResult.
  */
-using Facebook.MiniJSON;
 using UnityEngine;
 
 namespace Facebook.Unity.Example

@@ -1,0 +1,6 @@
+public interface IMicroNative
+{
+    void ClearAlarmAndInit(string microUrl);
+    void OnApplicationGoBackgroundFocus();
+    void CachePackForUpload(string json, bool sendToServer);
+}

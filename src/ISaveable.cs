@@ -1,0 +1,6 @@
+public interface ISaveable
+{
+    bool NeedSave { get; }
+    PlayerDataContainer Data { get; }
+    void OnSaved();
+}

@@ -1,0 +1,11 @@
+namespace IdleSpaceUI
+{
+	public enum BookmarkType
+	{
+		Buildings,
+		Upgrades,
+		Reset_world,
+		Shop,
+		Fortune_wheel
+	}
+}

@@ -1,0 +1,6 @@
+public enum InAppProduct
+{
+    Wallet,
+    Backpack,
+    TreasureChest
+}

@@ -1,0 +1,6 @@
+public enum PremiumShopProduct
+{
+    PocketBooster,
+    ExtraEngineers,
+    TimeSkipper
+}

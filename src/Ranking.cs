@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class Ranking
+{
+    public void ShowLeaderboards()
+    {
+        Social.ShowLeaderboardUI();
+    }
+}

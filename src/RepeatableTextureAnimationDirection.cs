@@ -1,0 +1,11 @@
+public enum RepeatableTextureAnimationDirection
+{
+    Right,
+    Left,
+    Up,
+    Down,
+    RightUp,
+    RightDown,
+    LeftUp,
+    LeftDown
+}

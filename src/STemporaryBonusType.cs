@@ -1,0 +1,5 @@
+public enum STemporaryBonusType
+{
+    LuckyWheelCollection = 0,
+    SpeedUpCollection = 1
+}

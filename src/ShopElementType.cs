@@ -1,0 +1,6 @@
+public enum ShopElementType
+{
+    PremiumProduct,
+    InAppProduct,
+    Other
+}

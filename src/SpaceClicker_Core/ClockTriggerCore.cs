@@ -1,0 +1,7 @@
+namespace SpaceClicker_Core
+{
+    public interface ClockTriggerCore
+    {
+        void TriggerCore();
+    }
+}

@@ -1,0 +1,10 @@
+namespace SpaceClicker_Core
+{
+    public class Common
+    {
+        public enum CashType
+        {
+            Coins
+        }
+    }
+}

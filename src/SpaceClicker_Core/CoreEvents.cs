@@ -1,0 +1,10 @@
+namespace SpaceClicker_Core
+{
+    public interface CoreEvents
+    {
+        void OnUpgradeBought();
+        void OnBuildingBought(int buildingID);
+        void OnBuildingUpgraded(int buildingID);
+        void OnTotalIncomesChanged();
+    }
+}

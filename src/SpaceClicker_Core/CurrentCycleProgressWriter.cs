@@ -1,0 +1,20 @@
+namespace SpaceClicker_Core
+{
+    public interface CurrentCycleProgressWriter
+    {
+        void AddCurrentCash(Cash value);
+        void SetCurrentEngineersCount(double count);
+        void SetCurrentWorldID(int worldID);
+        void UpgradeBuilding(int buildingID, int count = 1);
+        void SetBuildingIncomeProgress(int buildingID, double value);
+        void SetUpgradeLevel(Upgrade upgrade);
+        void OnWorldReset();
+        void OnWorldChanged();
+        void ActivateTemporaryBoost(TemporaryBoostType type);
+        void TryBuyPremiumProduct(PremiumShopProduct type);
+        void SetResetNumber(int resetNumber);
+        void SetSecondWorldSeen();
+        void SetBuildingEverBought(int buildingID, bool wasEverBought);
+        void AddGemsStackReward();
+    }
+}

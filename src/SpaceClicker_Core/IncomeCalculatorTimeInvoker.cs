@@ -1,0 +1,9 @@
+using System;
+
+namespace SpaceClicker_Core
+{
+    public interface IncomeCalculatorTimeInvoker
+    {
+        void CalculationChooser(DateTime currentTime);
+    }
+}

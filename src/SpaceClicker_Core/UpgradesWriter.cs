@@ -1,0 +1,6 @@
+namespace SpaceClicker_Core
+{
+    public interface UpgradesWriter
+    {
+    }
+}

@@ -1,0 +1,8 @@
+public enum StoryNotesDisplayingExperimentVariant
+{
+    None = 0,
+    Default,
+    Popup,
+    ButtonWithAnimation,
+    ButtonWithoutAnimation
+}

@@ -1,0 +1,6 @@
+public enum TypeClass
+{
+    Primitive,
+    PlayerDataSerializable,
+    JSONArray
+}
