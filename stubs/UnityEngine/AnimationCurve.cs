@@ -33,7 +33,7 @@ namespace UnityEngine
             this.keys = keys ?? new Keyframe[0];
         }
 
-        public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
+        internal static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
         {
             return new AnimationCurve(new Keyframe(timeStart, valueStart), new Keyframe(timeEnd, valueEnd));
         }

@@ -6,33 +6,17 @@ namespace UnityEngine
 {
     public class Animator : Behaviour
     {
-        private readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
-
-        public float speed { get; set; } = 1f;
+        private readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
+        private string state;
 
         public void SetBool(string name, bool value)
         {
-            parameters[name] = value;
-        }
-
-        public bool GetBool(string name)
-        {
-            return parameters.TryGetValue(name, out object value) && value is bool b && b;
-        }
-
-        public void SetFloat(string name, float value)
-        {
-            parameters[name] = value;
-        }
-
-        public void SetTrigger(string name)
-        {
-            parameters[name] = true;
+            bools[name] = value;
         }
 
         public void Play(string stateName)
         {
-            parameters["state"] = stateName;
+            state = stateName;
         }
     }
 }

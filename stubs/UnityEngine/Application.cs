@@ -9,14 +9,8 @@ namespace UnityEngine
 {
     public enum RuntimePlatform
     {
-        OSXEditor = 0,
-        OSXPlayer = 1,
-        WindowsPlayer = 2,
-        WindowsEditor = 7,
         IPhonePlayer = 8,
-        Android = 11,
-        LinuxPlayer = 13,
-        LinuxEditor = 16
+        Android = 11
     }
 
     public static class Application
@@ -49,20 +43,6 @@ namespace UnityEngine
             get
             { return RuntimePlatform.Android; }
         }
-
-        public static bool isEditor
-        {
-            get
-            { return false; }
-        }
-
-        public static bool isPlaying
-        {
-            get
-            { return true; }
-        }
-
-        public static int targetFrameRate { get; set; } = 30;
 
         public static void OpenURL(string url)
         {

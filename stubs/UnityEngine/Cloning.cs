@@ -70,7 +70,6 @@ namespace EngineStandIn
             GameObject clone = new GameObject(source.name, false);
             clone.activeSelfValue = source.activeSelfValue;
             clone.tag = source.tag;
-            clone.layer = source.layer;
             clone.isPlaceholder = source.isPlaceholder;
             if (source.placeholderOwner is Component owner && map.TryGetValue(owner, out Object ownerClone))
             {

@@ -44,11 +44,6 @@ namespace UnityEngine
             }
         }
 
-        public bool CompareTag(string tag)
-        {
-            return gameObjectValue.CompareTag(tag);
-        }
-
         public T GetComponent<T>()
         {
             return gameObjectValue.GetComponent<T>();
@@ -72,11 +67,6 @@ namespace UnityEngine
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
         {
             return gameObjectValue.GetComponentsInChildren<T>(includeInactive);
-        }
-
-        public T GetComponentInParent<T>()
-        {
-            return gameObjectValue.GetComponentInParent<T>();
         }
 
         public void SendMessage(string methodName, SendMessageOptions options = SendMessageOptions.RequireReceiver)

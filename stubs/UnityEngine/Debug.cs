@@ -17,11 +17,6 @@ namespace UnityEngine
             Write("[log] ", message);
         }
 
-        public static void Log(object message, Object context)
-        {
-            Write("[log] ", message);
-        }
-
         public static void LogFormat(string format, params object[] args)
         {
             Write("[log] ", string.Format(format, args));
@@ -32,17 +27,7 @@ namespace UnityEngine
             Write("[warning] ", message);
         }
 
-        public static void LogWarning(object message, Object context)
-        {
-            Write("[warning] ", message);
-        }
-
         public static void LogError(object message)
-        {
-            Write("[error] ", message);
-        }
-
-        public static void LogError(object message, Object context)
         {
             Write("[error] ", message);
         }

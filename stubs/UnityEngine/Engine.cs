@@ -352,13 +352,7 @@ namespace EngineStandIn
 
         private static PointerEventData NewPointerData()
         {
-            return new PointerEventData
-            {
-                position = Input.mousePosition,
-                pressPosition = Input.mousePosition,
-                button = PointerEventData.InputButton.Left,
-                clickCount = 1
-            };
+            return new PointerEventData { position = Input.mousePosition };
         }
 
         private static void SendPointer<T>(GameObject target, Action<T> send) where T : class

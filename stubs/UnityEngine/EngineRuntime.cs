@@ -35,11 +35,6 @@ namespace EngineStandIn
             }
         }
 
-        internal static int RootIndex(GameObject go)
-        {
-            return roots.IndexOf(go);
-        }
-
         internal static void BeginDefer()
         {
             deferActivation++;

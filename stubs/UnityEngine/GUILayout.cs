@@ -5,17 +5,13 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public sealed class GUILayoutOption
-    {
-    }
-
     public static class GUILayout
     {
         internal static readonly List<string> requested = new List<string>();
         internal static readonly List<string> clicks = new List<string>();
         internal static readonly List<string> shown = new List<string>();
 
-        public static bool Button(string text, params GUILayoutOption[] options)
+        public static bool Button(string text)
         {
             shown.Add(text);
             return clicks.Remove(text);

@@ -64,8 +64,6 @@ namespace UnityEngine
             { tagValue = value; }
         }
 
-        public int layer { get; set; }
-
         public Scene scene
         {
             get
@@ -112,11 +110,6 @@ namespace UnityEngine
             bool wasActive = activeInHierarchy;
             activeSelfValue = value;
             Engine.ActiveChanged(this, wasActive);
-        }
-
-        public bool CompareTag(string tag)
-        {
-            return tagValue == tag;
         }
 
         public T AddComponent<T>() where T : Component
@@ -175,24 +168,6 @@ namespace UnityEngine
             List<T> found = new List<T>();
             CollectInChildren(found, includeInactive);
             return found.ToArray();
-        }
-
-        public T GetComponentInParent<T>()
-        {
-            for (Transform t = transformValue; t != null; t = t.parentValue)
-            {
-                if (t.gameObjectValue.ActiveInTree)
-                {
-                    foreach (Component component in t.gameObjectValue.components)
-                    {
-                        if (component is T match)
-                        {
-                            return match;
-                        }
-                    }
-                }
-            }
-            return default(T);
         }
 
         public void SendMessage(string methodName, SendMessageOptions options = SendMessageOptions.RequireReceiver)

@@ -216,7 +216,15 @@ namespace UnityEngine
             foreach (FieldInfo field in SerializedFields.Of(obj.GetType()))
             {
                 writer.WritePropertyName(field.Name);
-                WriteValue(writer, field.GetValue(obj));
+                object value = field.GetValue(obj);
+                if (value == null && SerializedFields.ListElementType(field.FieldType) != null)
+                {
+                    // The engine writes a missing list as an empty one.
+                    writer.WriteStartArray();
+                    writer.WriteEndArray();
+                    continue;
+                }
+                WriteValue(writer, value);
             }
             writer.WriteEndObject();
         }

@@ -6,7 +6,6 @@ namespace UnityEngine
 {
     public static class Mathf
     {
-        public const float PI = (float)Math.PI;
         public const float Epsilon = 1.401298E-45f;
 
         public static float Abs(float f)
@@ -29,19 +28,9 @@ namespace UnityEngine
             return (float)Math.Round(f);
         }
 
-        public static int RoundToInt(float f)
-        {
-            return (int)Math.Round(f);
-        }
-
         public static int CeilToInt(float f)
         {
             return (int)Math.Ceiling(f);
-        }
-
-        public static int FloorToInt(float f)
-        {
-            return (int)Math.Floor(f);
         }
 
         public static float Clamp(float value, float min, float max)
@@ -57,16 +46,6 @@ namespace UnityEngine
         public static float Clamp01(float value)
         {
             return Clamp(value, 0f, 1f);
-        }
-
-        public static float Min(float a, float b)
-        {
-            return a < b ? a : b;
-        }
-
-        public static float Max(float a, float b)
-        {
-            return a > b ? a : b;
         }
 
         public static float Sin(float f)
@@ -94,7 +73,7 @@ namespace UnityEngine
             return a != b ? Clamp01((value - a) / (b - a)) : 0f;
         }
 
-        public static float Repeat(float t, float length)
+        private static float Repeat(float t, float length)
         {
             return Clamp(t - (float)Math.Floor(t / length) * length, 0f, length);
         }

@@ -27,35 +27,10 @@ namespace UnityEngine
             Scheduler.Stop(this, methodName);
         }
 
-        public void StopCoroutine(Coroutine routine)
-        {
-            Scheduler.Stop(routine);
-        }
-
-        public void StopAllCoroutines()
-        {
-            Scheduler.StopAll(this);
-        }
-
         /// <summary>Calls the method of that name on this script after time seconds (game time).</summary>
         public void Invoke(string methodName, float time)
         {
             Scheduler.Invoke(this, methodName, time);
-        }
-
-        public void CancelInvoke()
-        {
-            Scheduler.CancelInvoke(this, null);
-        }
-
-        public void CancelInvoke(string methodName)
-        {
-            Scheduler.CancelInvoke(this, methodName);
-        }
-
-        public bool IsInvoking(string methodName)
-        {
-            return Scheduler.IsInvoking(this, methodName);
         }
 
         public static void print(object message)

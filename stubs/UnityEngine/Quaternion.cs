@@ -27,25 +27,20 @@ namespace UnityEngine
             { return new Quaternion(0f, 0f, 0f, 1f); }
         }
 
-        public static Quaternion Euler(float x, float y, float z)
-        {
-            return AngleAxis(y, Vector3.up) * AngleAxis(x, Vector3.right) * AngleAxis(z, Vector3.forward);
-        }
-
         public static Quaternion Euler(Vector3 euler)
         {
-            return Euler(euler.x, euler.y, euler.z);
+            return AngleAxis(euler.y, 0f, 1f, 0f) * AngleAxis(euler.x, 1f, 0f, 0f) * AngleAxis(euler.z, 0f, 0f, 1f);
         }
 
-        public static Quaternion AngleAxis(float angle, Vector3 axis)
+        // A rotation by angle degrees about a unit axis.
+        private static Quaternion AngleAxis(float angle, float x, float y, float z)
         {
-            Vector3 n = axis.normalized;
             double half = angle * Math.PI / 360.0;
             float s = (float)Math.Sin(half);
-            return new Quaternion(n.x * s, n.y * s, n.z * s, (float)Math.Cos(half));
+            return new Quaternion(x * s, y * s, z * s, (float)Math.Cos(half));
         }
 
-        public static Quaternion Inverse(Quaternion q)
+        internal static Quaternion Inverse(Quaternion q)
         {
             float lengthSq = q.x * q.x + q.y * q.y + q.z * q.z + q.w * q.w;
             if (lengthSq == 0f)
@@ -82,8 +77,6 @@ namespace UnityEngine
                 }
                 return new Vector3(Degrees(ex), Degrees(ey), Degrees(ez));
             }
-            set
-            { this = Euler(value); }
         }
 
         public static Quaternion operator *(Quaternion a, Quaternion b)

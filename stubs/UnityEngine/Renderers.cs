@@ -8,8 +8,6 @@ namespace UnityEngine
         [SerializeField]
         private Material sharedMaterialValue;
 
-        public bool enabled { get; set; } = true;
-
         public Material material
         {
             get

@@ -18,7 +18,7 @@ namespace UnityEngine
             return Load(path, typeof(T)) as T;
         }
 
-        public static Object Load(string path, Type type)
+        private static Object Load(string path, Type type)
         {
             if (!typeof(ScriptableObject).IsAssignableFrom(type) || type.IsAbstract)
             {

@@ -65,10 +65,5 @@ namespace UnityEngine.SceneManagement
         {
             EngineStandIn.Engine.QueueLoad(sceneName, mode);
         }
-
-        public static Scene GetActiveScene()
-        {
-            return EngineStandIn.Engine.ActiveScene;
-        }
     }
 }

@@ -39,14 +39,6 @@ namespace EngineStandIn
             return coroutine;
         }
 
-        public static void Stop(Coroutine coroutine)
-        {
-            if (coroutine != null)
-            {
-                coroutine.done = true;
-            }
-        }
-
         public static void Stop(MonoBehaviour owner, string methodName)
         {
             foreach (Coroutine coroutine in routines)
@@ -77,11 +69,6 @@ namespace EngineStandIn
         public static void CancelInvoke(MonoBehaviour owner, string methodName)
         {
             invokes.RemoveAll(i => i.owner == (object)owner && (methodName == null || i.methodName == methodName));
-        }
-
-        public static bool IsInvoking(MonoBehaviour owner, string methodName)
-        {
-            return invokes.Exists(i => i.owner == (object)owner && i.methodName == methodName);
         }
 
         /// <summary>Resumes the routines and calls the Invokes that are due this frame.</summary>
@@ -125,6 +112,18 @@ namespace EngineStandIn
             invokes.Clear();
         }
 
+        // A routine waiting for one that just ended goes on in the same frame.
+        private static void ResumeWaiters(Coroutine ended)
+        {
+            foreach (Coroutine waiting in routines.ToArray())
+            {
+                if (waiting.waitFor == ended && !waiting.done)
+                {
+                    Step(waiting);
+                }
+            }
+        }
+
         private static void Step(Coroutine coroutine)
         {
             coroutine.waitFor = null;
@@ -133,6 +132,7 @@ namespace EngineStandIn
                 if (coroutine.stack.Count == 0)
                 {
                     coroutine.done = true;
+                    ResumeWaiters(coroutine);
                     return;
                 }
                 IEnumerator top = coroutine.stack.Peek();

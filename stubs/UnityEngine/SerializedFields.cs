@@ -61,7 +61,7 @@ namespace EngineStandIn
         public static bool IsSerializableClass(Type type)
         {
             return !type.IsPrimitive && !type.IsEnum && !type.IsAbstract && !type.IsInterface
-                && (type.Attributes & TypeAttributes.Serializable) != 0
+                && type.IsDefined(typeof(SerializableAttribute), false)
                 && !typeof(Delegate).IsAssignableFrom(type) && !typeof(Object).IsAssignableFrom(type)
                 && !(type.Namespace == "System" || (type.Namespace ?? "").StartsWith("System.", StringComparison.Ordinal));
         }
@@ -120,7 +120,7 @@ namespace EngineStandIn
 
         private static bool IsSerialized(FieldInfo field)
         {
-            if (field.IsStatic || field.IsInitOnly || field.IsLiteral || (field.Attributes & FieldAttributes.NotSerialized) != 0)
+            if (field.IsStatic || field.IsInitOnly || field.IsLiteral || field.IsDefined(typeof(NonSerializedAttribute), false))
             {
                 return false;
             }

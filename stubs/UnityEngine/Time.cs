@@ -11,39 +11,28 @@ namespace UnityEngine
 
         public static float time { get; internal set; }
 
-        public static float unscaledTime { get; internal set; }
-
-        public static float realtimeSinceStartup
-        {
-            get
-            { return (float)EngineStandIn.Engine.Clock.Elapsed.TotalSeconds; }
-        }
-
         public static int frameCount { get; internal set; }
 
         public static float timeScale { get; set; } = 1f;
 
         public static float fixedDeltaTime { get; set; } = 0.02f;
 
-        public static float maximumDeltaTime { get; set; } = 1f / 3f;
+        private const float maximumDeltaTime = 1f / 3f;
 
         internal static void Reset()
         {
             deltaTime = 0f;
             unscaledDeltaTime = 0f;
             time = 0f;
-            unscaledTime = 0f;
             frameCount = 0;
             timeScale = 1f;
             fixedDeltaTime = 0.02f;
-            maximumDeltaTime = 1f / 3f;
         }
 
         internal static void Advance(float realSeconds)
         {
             frameCount++;
             unscaledDeltaTime = realSeconds;
-            unscaledTime += realSeconds;
             deltaTime = System.Math.Min(realSeconds, maximumDeltaTime) * timeScale;
             time += deltaTime;
         }

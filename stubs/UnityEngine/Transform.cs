@@ -47,14 +47,6 @@ namespace UnityEngine
             { localScaleValue = value; }
         }
 
-        public Vector3 localEulerAngles
-        {
-            get
-            { return localRotationValue.eulerAngles; }
-            set
-            { localRotationValue = Quaternion.Euler(value); }
-        }
-
         public Vector3 position
         {
             get
@@ -63,7 +55,7 @@ namespace UnityEngine
             { localPositionValue = parentValue == null ? value : parentValue.InverseTransformPoint(value); }
         }
 
-        public Quaternion rotation
+        internal Quaternion rotation
         {
             get
             { return parentValue == null ? localRotationValue : parentValue.rotation * localRotationValue; }
@@ -79,7 +71,7 @@ namespace UnityEngine
             { rotation = Quaternion.Euler(value); }
         }
 
-        public Vector3 lossyScale
+        internal Vector3 lossyScale
         {
             get
             { return parentValue == null ? localScaleValue : Vector3.Scale(parentValue.lossyScale, localScaleValue); }
@@ -93,7 +85,7 @@ namespace UnityEngine
             { SetParent(value, true); }
         }
 
-        public Transform root
+        internal Transform root
         {
             get
             {
@@ -117,55 +109,7 @@ namespace UnityEngine
             return children[index];
         }
 
-        public int GetSiblingIndex()
-        {
-            return parentValue == null ? Engine.RootIndex(gameObjectValue) : parentValue.children.IndexOf(this);
-        }
-
-        public void SetSiblingIndex(int index)
-        {
-            if (parentValue != null)
-            {
-                parentValue.children.Remove(this);
-                parentValue.children.Insert(System.Math.Max(0, System.Math.Min(index, parentValue.children.Count)), this);
-            }
-        }
-
-        public void SetAsFirstSibling()
-        {
-            SetSiblingIndex(0);
-        }
-
-        public void SetAsLastSibling()
-        {
-            SetSiblingIndex(int.MaxValue);
-        }
-
-        /// <summary>The descendant at a path of child names joined with '/', or null.</summary>
-        public Transform Find(string path)
-        {
-            Transform current = this;
-            foreach (string part in path.Split('/'))
-            {
-                Transform next = null;
-                foreach (Transform child in current.children)
-                {
-                    if (child.gameObjectValue.name == part)
-                    {
-                        next = child;
-                        break;
-                    }
-                }
-                if (next == null)
-                {
-                    return null;
-                }
-                current = next;
-            }
-            return current;
-        }
-
-        public bool IsChildOf(Transform parent)
+        internal bool IsChildOf(Transform parent)
         {
             for (Transform t = this; t != null; t = t.parentValue)
             {
@@ -197,28 +141,18 @@ namespace UnityEngine
             }
         }
 
-        public void Rotate(Vector3 eulers)
-        {
-            localRotationValue = localRotationValue * Quaternion.Euler(eulers);
-        }
-
         public void Rotate(float xAngle, float yAngle, float zAngle)
         {
-            Rotate(new Vector3(xAngle, yAngle, zAngle));
+            localRotationValue = localRotationValue * Quaternion.Euler(new Vector3(xAngle, yAngle, zAngle));
         }
 
-        public void Translate(Vector3 translation)
-        {
-            position = position + rotation * translation;
-        }
-
-        public Vector3 TransformPoint(Vector3 point)
+        internal Vector3 TransformPoint(Vector3 point)
         {
             Vector3 local = localPositionValue + localRotationValue * Vector3.Scale(localScaleValue, point);
             return parentValue == null ? local : parentValue.TransformPoint(local);
         }
 
-        public Vector3 InverseTransformPoint(Vector3 point)
+        internal Vector3 InverseTransformPoint(Vector3 point)
         {
             Vector3 inParent = parentValue == null ? point : parentValue.InverseTransformPoint(point);
             Vector3 unrotated = Quaternion.Inverse(localRotationValue) * (inParent - localPositionValue);
@@ -240,12 +174,6 @@ namespace UnityEngine
     {
         [SerializeField]
         private Vector2 sizeDeltaValue = new Vector2(100f, 100f);
-        [SerializeField]
-        private Vector2 anchorMinValue = new Vector2(0.5f, 0.5f);
-        [SerializeField]
-        private Vector2 anchorMaxValue = new Vector2(0.5f, 0.5f);
-        [SerializeField]
-        private Vector2 pivotValue = new Vector2(0.5f, 0.5f);
 
         /// <summary>Kept as the x and y of localPosition (anchors are not laid out here).</summary>
         public Vector2 anchoredPosition
@@ -262,36 +190,6 @@ namespace UnityEngine
             { return sizeDeltaValue; }
             set
             { sizeDeltaValue = value; }
-        }
-
-        public Vector2 anchorMin
-        {
-            get
-            { return anchorMinValue; }
-            set
-            { anchorMinValue = value; }
-        }
-
-        public Vector2 anchorMax
-        {
-            get
-            { return anchorMaxValue; }
-            set
-            { anchorMaxValue = value; }
-        }
-
-        public Vector2 pivot
-        {
-            get
-            { return pivotValue; }
-            set
-            { pivotValue = value; }
-        }
-
-        public Rect rect
-        {
-            get
-            { return new Rect(-pivotValue.x * sizeDeltaValue.x, -pivotValue.y * sizeDeltaValue.y, sizeDeltaValue.x, sizeDeltaValue.y); }
         }
     }
 }

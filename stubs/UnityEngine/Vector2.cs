@@ -23,18 +23,6 @@ namespace UnityEngine
             { return new Vector2(0f, 0f); }
         }
 
-        public static Vector2 one
-        {
-            get
-            { return new Vector2(1f, 1f); }
-        }
-
-        public float magnitude
-        {
-            get
-            { return (float)Math.Sqrt(x * x + y * y); }
-        }
-
         public static Vector2 Lerp(Vector2 a, Vector2 b, float t)
         {
             t = Mathf.Clamp01(t);

@@ -38,63 +38,6 @@ namespace UnityEngine
             { return new Vector3(1f, 1f, 1f); }
         }
 
-        public static Vector3 up
-        {
-            get
-            { return new Vector3(0f, 1f, 0f); }
-        }
-
-        public static Vector3 down
-        {
-            get
-            { return new Vector3(0f, -1f, 0f); }
-        }
-
-        public static Vector3 right
-        {
-            get
-            { return new Vector3(1f, 0f, 0f); }
-        }
-
-        public static Vector3 left
-        {
-            get
-            { return new Vector3(-1f, 0f, 0f); }
-        }
-
-        public static Vector3 forward
-        {
-            get
-            { return new Vector3(0f, 0f, 1f); }
-        }
-
-        public static Vector3 back
-        {
-            get
-            { return new Vector3(0f, 0f, -1f); }
-        }
-
-        public float sqrMagnitude
-        {
-            get
-            { return x * x + y * y + z * z; }
-        }
-
-        public float magnitude
-        {
-            get
-            { return (float)Math.Sqrt(sqrMagnitude); }
-        }
-
-        public Vector3 normalized
-        {
-            get
-            {
-                float length = magnitude;
-                return length > 1e-5f ? this / length : zero;
-            }
-        }
-
         public static Vector3 Lerp(Vector3 a, Vector3 b, float t)
         {
             return LerpUnclamped(a, b, Mathf.Clamp01(t));
@@ -108,11 +51,6 @@ namespace UnityEngine
         public static Vector3 Scale(Vector3 a, Vector3 b)
         {
             return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
-        }
-
-        public static float Distance(Vector3 a, Vector3 b)
-        {
-            return (a - b).magnitude;
         }
 
         public static Vector3 operator +(Vector3 a, Vector3 b)
@@ -147,7 +85,8 @@ namespace UnityEngine
 
         public static bool operator ==(Vector3 a, Vector3 b)
         {
-            return (a - b).sqrMagnitude < 9.99999944E-11f;
+            Vector3 d = a - b;
+            return d.x * d.x + d.y * d.y + d.z * d.z < 9.99999944E-11f;
         }
 
         public static bool operator !=(Vector3 a, Vector3 b)

@@ -20,11 +20,6 @@ namespace UnityEngine
         {
             fields.Add(new KeyValuePair<string, string>(fieldName, value ?? ""));
         }
-
-        public void AddField(string fieldName, int i)
-        {
-            AddField(fieldName, i.ToString(System.Globalization.CultureInfo.InvariantCulture));
-        }
     }
 
     public class WWW : CustomYieldInstruction, IDisposable
@@ -44,14 +39,11 @@ namespace UnityEngine
 
         public WWW(string url, WWWForm form)
         {
-            this.url = url;
             HttpRequestMessage request = form == null
                 ? new HttpRequestMessage(HttpMethod.Get, url)
                 : new HttpRequestMessage(HttpMethod.Post, url) { Content = new FormUrlEncodedContent(form.fields) };
             Task.Run(() => Send(request));
         }
-
-        public string url { get; }
 
         public bool isDone
         {

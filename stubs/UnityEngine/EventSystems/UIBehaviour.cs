@@ -8,7 +8,7 @@ namespace UnityEngine.EventSystems
         {
         }
 
-        public virtual bool IsActive()
+        public bool IsActive()
         {
             return isActiveAndEnabled;
         }

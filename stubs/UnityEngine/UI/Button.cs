@@ -19,7 +19,7 @@ namespace UnityEngine.UI
             { interactableValue = value; }
         }
 
-        public virtual bool IsInteractable()
+        public bool IsInteractable()
         {
             return interactableValue;
         }

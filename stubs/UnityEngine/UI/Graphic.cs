@@ -11,10 +11,8 @@ namespace UnityEngine.UI
         private Color colorValue = Color.white;
         [SerializeField]
         private Material materialValue;
-        [SerializeField]
-        private bool raycastTargetValue = true;
 
-        public virtual Color color
+        public Color color
         {
             get
             { return colorValue; }
@@ -22,7 +20,7 @@ namespace UnityEngine.UI
             { colorValue = value; }
         }
 
-        public virtual Material material
+        public Material material
         {
             get
             {
@@ -34,14 +32,6 @@ namespace UnityEngine.UI
             }
             set
             { materialValue = value; }
-        }
-
-        public bool raycastTarget
-        {
-            get
-            { return raycastTargetValue; }
-            set
-            { raycastTargetValue = value; }
         }
 
         public RectTransform rectTransform

@@ -6,23 +6,13 @@ namespace UnityEngine.UI
     {
         [SerializeField]
         private string textValue = "";
-        [SerializeField]
-        private int fontSizeValue = 14;
 
-        public virtual string text
+        public string text
         {
             get
             { return textValue; }
             set
             { textValue = value ?? ""; }
-        }
-
-        public int fontSize
-        {
-            get
-            { return fontSizeValue; }
-            set
-            { fontSizeValue = value; }
         }
     }
 }
