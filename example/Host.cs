@@ -34,6 +34,7 @@ using UnityEngine.UI;
 public static class Host
 {
     private const double SettleSeconds = 0.1;
+    private const double StartSeconds = 0.5;
 
     /// <summary>Where a dynamic link given by "link URL" goes; the scenes set it.</summary>
     public static Action<string> OnLink;
@@ -42,7 +43,7 @@ public static class Host
     {
         Scenes.Register();
         Engine.Start("DirectorScene");
-        Engine.Run(SettleSeconds);
+        Engine.Run(StartSeconds);
         Run(Console.In);
     }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using EngineStandIn;
 using UnityEngine;
@@ -23,6 +24,62 @@ public abstract class TestGame : IDisposable
     public void Dispose()
     {
         Engine.Shutdown();
+    }
+
+    /// <summary>
+    /// Starts the game as the start command does: the host's scenes, the boot scene, then frames
+    /// until the game scene is up.
+    /// </summary>
+    protected static void StartGame()
+    {
+        Engine.Shutdown();
+        Scenes.Register();
+        Engine.Start(Names.Scenes.START_SCENE);
+        Engine.Run(0.5);
+    }
+
+    /// <summary>
+    /// Runs host commands and gives back what they printed.
+    /// </summary>
+    protected static string Run(params string[] commands)
+    {
+        TextWriter console = Console.Out;
+        var output = new StringWriter();
+        Console.SetOut(output);
+        try
+        {
+            foreach (string command in commands)
+            {
+                Host.Execute(command);
+            }
+        }
+        finally
+        {
+            Console.SetOut(console);
+        }
+        return output.ToString();
+    }
+
+    /// <summary>
+    /// The screen as the host's show command prints it: each active text by its path.
+    /// </summary>
+    protected static Dictionary<string, string> Screen()
+    {
+        var texts = new Dictionary<string, string>();
+        foreach (string line in Run("show").Split('\n'))
+        {
+            int separator = line.IndexOf(": ", StringComparison.Ordinal);
+            if (separator > 0 && !line.StartsWith(" ", StringComparison.Ordinal))
+            {
+                texts[line.Substring(0, separator)] = line.Substring(separator + 2);
+            }
+        }
+        return texts;
+    }
+
+    protected static double Cash()
+    {
+        return IdleCoreManager.UIReader.GetCurrentCash().Coins;
     }
 
     /// <summary>
