@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine's Debug (the engine is not here): the log, printed to stderr, one tagged
-// line a call ("[log]", "[warning]", "[error]", "[exception]"); a debug build.
+// line a call ("[log]", "[warning]", "[error]", "[exception]"); a release build, as the Android build is.
 using System;
 
 namespace UnityEngine
@@ -9,7 +9,7 @@ namespace UnityEngine
         public static bool isDebugBuild
         {
             get
-            { return true; }
+            { return false; }
         }
 
         public static void Log(object message)
