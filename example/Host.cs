@@ -8,11 +8,14 @@
  * quote a PATH or LABEL that has spaces):
  *   show                      every active text as "path: text", then "tap:" and the tappable paths
  *   tap PATH [METHOD [ARG]]   a pointer click on the object, or its component's public METHOD(ARG)
+ *                             (static too; a method of more parameters takes one word each, and
+ *                             the default of each optional one left out)
  *   drag PATH DX DY           press on the object, move the pointer by DX, DY, release
  *   type PATH TEXT            TEXT typed into the text field at PATH
  *   wait SECONDS              run the game that long
  *   back                      the Escape (back) key
  *   pause | resume            the app goes to the background / comes back
+ *   closevideo                the player closes the next rewarded video before its reward
  *   link URL                  a dynamic link arrives (OnLink)
  *   gui LABEL                 click the immediate-mode button with that label
  *   load SCENE                load a scene (Single)
@@ -104,6 +107,9 @@ public static class Host
                 break;
             case "resume":
                 Engine.Pause(false);
+                break;
+            case "closevideo":
+                IronSource.CloseNextVideoEarly = true;
                 break;
             case "link":
                 if (words.Count < 2)
@@ -232,20 +238,27 @@ public static class Host
             return;
         }
         string methodName = words[2];
-        string argument = words.Count > 3 ? string.Join(" ", words.GetRange(3, words.Count - 3)) : null;
+        List<string> given = words.GetRange(3, words.Count - 3);
+        string argument = given.Count > 0 ? string.Join(" ", given) : null;
         foreach (Component component in target.GetComponents<Component>())
         {
-            foreach (MethodInfo method in component.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public))
+            foreach (MethodInfo method in component.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public))
             {
                 ParameterInfo[] parameters = method.GetParameters();
-                if (method.Name != methodName || parameters.Length > 1 || (argument != null) != (parameters.Length == 1))
+                if (method.Name != methodName || !Fits(parameters, given))
                 {
                     continue;
                 }
                 try
                 {
-                    object[] args = parameters.Length == 0 ? new object[0] : new[] { Convert(argument, parameters[0].ParameterType) };
-                    method.Invoke(component, args);
+                    object[] args = new object[parameters.Length];
+                    for (int i = 0; i < parameters.Length; i++)
+                    {
+                        // one parameter takes the rest of the line; more take a word each, defaults for the missing ones
+                        args[i] = parameters.Length == 1 ? Convert(argument, parameters[0].ParameterType)
+                            : i < given.Count ? Convert(given[i], parameters[i].ParameterType) : parameters[i].DefaultValue;
+                    }
+                    method.Invoke(method.IsStatic ? null : component, args);
                 }
                 catch (TargetInvocationException e)
                 {
@@ -259,6 +272,20 @@ public static class Host
             }
         }
         Console.Out.WriteLine("no public method " + methodName + (argument == null ? "()" : "(ARG)") + " on " + words[1]);
+    }
+
+    private static bool Fits(ParameterInfo[] parameters, List<string> given)
+    {
+        if (parameters.Length <= 1)
+        {
+            return (given.Count > 0) == (parameters.Length == 1);
+        }
+        int required = 0;
+        foreach (ParameterInfo parameter in parameters)
+        {
+            required += parameter.IsOptional ? 0 : 1;
+        }
+        return given.Count >= required && given.Count <= parameters.Length;
     }
 
     private static void Drag(List<string> words)

@@ -46,6 +46,7 @@ public class DraggableButton : Button
         if (wasClicked)
         {
             base.OnPointerClick(eventData);
+            OnMouseClick.Invoke();
         }
     }
 

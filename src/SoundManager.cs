@@ -11,6 +11,7 @@ public class SoundManager : Singleton<SoundManager>
     public void Start()
     {
         CoreEventsUnityImpl.OnWorldChangedAction += PlayOnWorldChangedSound;
+        PlayMusicBG();
     }
 
     public void OnDestroy()

@@ -19,6 +19,8 @@ public abstract class TestGame : IDisposable
         Engine.Shutdown();
         dataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
         Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", dataPath);
+        // NetworkChecker asks a public address: a test sends it to a closed loopback port instead (offline).
+        System.Net.WebRequest.DefaultWebProxy = new System.Net.WebProxy("http://127.0.0.1:1");
     }
 
     public void Dispose()
@@ -36,6 +38,12 @@ public abstract class TestGame : IDisposable
         Scenes.Register();
         Engine.Start(Names.Scenes.START_SCENE);
         Engine.Run(0.5);
+        // a cold first start can take longer: wait (10 s at most) for the game scene's first frame
+        for (int i = 0; i < 100 && Engine.Find("UI") == null; i++)
+        {
+            Engine.Run(0.1);
+        }
+        Engine.Run(0.05);
     }
 
     /// <summary>
@@ -75,6 +83,15 @@ public abstract class TestGame : IDisposable
             }
         }
         return texts;
+    }
+
+    /// <summary>
+    /// Writes a file into the test's persistent data folder (remote-config.json, cloud-save.json...).
+    /// </summary>
+    protected void WriteData(string fileName, string text)
+    {
+        Directory.CreateDirectory(dataPath);
+        File.WriteAllText(Path.Combine(dataPath, fileName), text);
     }
 
     protected static double Cash()

@@ -1,7 +1,10 @@
 // Stand-in for the Android extras plugin's native alerts (not available here): an alert is printed and
-// stays open until the host presses its button (PressAlertButton) or its negative button
-// (PressAlertNegativeButton), which raise the plugin's click events.
+// shown as a root object "NativeAlert" over the game (kept across scenes) holding its message, its
+// button (labelled with the button name) and a negative button; it stays open until one of the two is
+// tapped, which closes it and raises the plugin's click event. A new alert replaces an open one.
 using System;
+using UnityEngine;
+using UnityEngine.UI;
 
 public class UnityAndroidExtras
 {
@@ -10,14 +13,11 @@ public class UnityAndroidExtras
     public static event Action onAlertViewButtonClicked;
     public static event Action onAlertViewNegativeButtonClicked;
 
+    private GameObject view;
+
     private UnityAndroidExtras()
     {
     }
-
-    // The open alert's message and button; null when no alert is open.
-    public string AlertMessage { get; private set; }
-
-    public string AlertButton { get; private set; }
 
     // Nothing to set up here.
     public void Init()
@@ -26,42 +26,37 @@ public class UnityAndroidExtras
 
     public void alert(string message, string buttonName)
     {
-        AlertMessage = message;
-        AlertButton = buttonName;
+        Close();
         Console.Out.WriteLine("[alert] " + message + " [" + buttonName + "]");
+        view = new GameObject("NativeAlert");
+        UnityEngine.Object.DontDestroyOnLoad(view);
+        Child("Message").AddComponent<Text>().text = message;
+        GameObject button = Child("Button");
+        button.AddComponent<Text>().text = buttonName;
+        button.AddComponent<Button>().onClick.AddListener(() => Press("pressed " + buttonName, onAlertViewButtonClicked));
+        Child("NegativeButton").AddComponent<Button>().onClick.AddListener(() => Press("dismissed", onAlertViewNegativeButtonClicked));
     }
 
-    // Host hook: presses the open alert's button. False when no alert is open.
-    public static bool PressAlertButton()
+    private GameObject Child(string name)
     {
-        if (instance.AlertMessage == null)
-        {
-            return false;
-        }
-
-        Console.Out.WriteLine("[alert] pressed " + instance.AlertButton);
-        instance.Close();
-        onAlertViewButtonClicked?.Invoke();
-        return true;
+        GameObject child = new GameObject(name);
+        child.transform.SetParent(view.transform);
+        return child;
     }
 
-    // Host hook: presses the open alert's negative button (dismisses it). False when no alert is open.
-    public static bool PressAlertNegativeButton()
+    private void Press(string what, Action clicked)
     {
-        if (instance.AlertMessage == null)
-        {
-            return false;
-        }
-
-        Console.Out.WriteLine("[alert] dismissed");
-        instance.Close();
-        onAlertViewNegativeButtonClicked?.Invoke();
-        return true;
+        Console.Out.WriteLine("[alert] " + what);
+        Close();
+        clicked?.Invoke();
     }
 
     private void Close()
     {
-        AlertMessage = null;
-        AlertButton = null;
+        if (view != null)
+        {
+            UnityEngine.Object.Destroy(view);
+            view = null;
+        }
     }
 }

@@ -1,12 +1,16 @@
 // Stand-in for the game's Android plugin class com.telrenex.microsupport.MicroNative (not available
 // here), reached through UnityEngine.AndroidJavaObject: it keeps the analytics packs the game hands it
-// and posts every kept pack to the analytics URL when asked to send, dropping the packs the server
-// accepted (2xx) and keeping the others for the next send. Posts run off the game thread.
+// (in microanalytics-packs.json in Application.persistentDataPath, as the plugin's cache outlives the
+// app) and posts every kept pack to the analytics URL when asked to send, dropping the packs the
+// server accepted (2xx) and keeping the others for the next send. Posts run off the game thread.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Net.Http;
 using System.Text;
+using System.Text.Json;
 using System.Threading.Tasks;
+using UnityEngine;
 
 namespace MicroSupport
 {
@@ -15,13 +19,12 @@ namespace MicroSupport
     {
         public const string JavaClassName = "com.telrenex.microsupport.MicroNative";
 
+        private const string CacheFileName = "microanalytics-packs.json";
         private static readonly TimeSpan PostTimeout = TimeSpan.FromSeconds(3);
         private static readonly TimeSpan BackgroundWait = TimeSpan.FromSeconds(10);
         private static readonly HttpClient client = new HttpClient { Timeout = PostTimeout };
 
-        // The Java side keeps its packs across objects, as its cache outlives them.
         private static readonly object gate = new object();
-        private static readonly List<string> keptPacks = new List<string>();
         private static string uploadUrl;
         private static Task sending = Task.CompletedTask;
 
@@ -48,9 +51,12 @@ namespace MicroSupport
 
         public void CachePackForUpload(string json, bool sendToServer)
         {
+            string cache = CachePath();
             lock (gate)
             {
-                keptPacks.Add(json);
+                List<string> packs = ReadPacks(cache);
+                packs.Add(json);
+                WritePacks(cache, packs);
             }
 
             if (sendToServer)
@@ -59,23 +65,28 @@ namespace MicroSupport
             }
         }
 
+        private static string CachePath()
+        {
+            return Path.Combine(Application.persistentDataPath, CacheFileName);
+        }
+
         private static Task StartSending()
         {
+            string cache = CachePath();
             lock (gate)
             {
-                sending = sending.ContinueWith(_ => SendKeptPacks(), TaskScheduler.Default);
+                string url = uploadUrl;
+                sending = sending.ContinueWith(_ => SendKeptPacks(cache, url), TaskScheduler.Default);
                 return sending;
             }
         }
 
-        private static void SendKeptPacks()
+        private static void SendKeptPacks(string cache, string url)
         {
-            string url;
             List<string> packs;
             lock (gate)
             {
-                url = uploadUrl;
-                packs = new List<string>(keptPacks);
+                packs = ReadPacks(cache);
             }
 
             if (packs.Count == 0)
@@ -91,12 +102,16 @@ namespace MicroSupport
                     // the server is not taking packs now: keep this one and the rest for the next send
                     break;
                 }
-
-                lock (gate)
-                {
-                    keptPacks.Remove(pack);
-                }
                 sent++;
+            }
+
+            int kept;
+            lock (gate)
+            {
+                List<string> current = ReadPacks(cache);
+                current.RemoveRange(0, Math.Min(sent, current.Count));
+                WritePacks(cache, current);
+                kept = current.Count;
             }
 
             if (sent > 0)
@@ -105,13 +120,20 @@ namespace MicroSupport
             }
             if (sent < packs.Count)
             {
-                int kept;
-                lock (gate)
-                {
-                    kept = keptPacks.Count;
-                }
-                Console.Out.WriteLine("[microanalytics] upload failed, kept " + kept + " pack(s)");
+                Console.Out.WriteLine("[microanalytics] upload to " + url + " failed, kept " + kept + " pack(s)");
             }
+        }
+
+        private static List<string> ReadPacks(string cache)
+        {
+            return File.Exists(cache)
+                ? JsonSerializer.Deserialize<List<string>>(File.ReadAllText(cache))
+                : new List<string>();
+        }
+
+        private static void WritePacks(string cache, List<string> packs)
+        {
+            File.WriteAllText(cache, JsonSerializer.Serialize(packs));
         }
 
         private static bool Post(string url, string pack)

@@ -27,6 +27,7 @@ namespace EngineStandIn
         private static double lastFrameTime;
         private static bool inFrame;
         private static bool quitPending;
+        private static bool inBackground;
 
         internal static readonly Stopwatch Clock = Stopwatch.StartNew();
 
@@ -89,7 +90,7 @@ namespace EngineStandIn
         /// <summary>Runs one frame (see the top of this file).</summary>
         public static void Frame()
         {
-            if (QuitRequested)
+            if (QuitRequested || inBackground)
             {
                 return;
             }
@@ -149,9 +150,16 @@ namespace EngineStandIn
             }
         }
 
-        /// <summary>The app goes to the background (true) or comes back (false): OnApplicationPause(paused), then OnApplicationFocus(!paused).</summary>
+        /// <summary>For tests: the next frame comes that many seconds late, as after the device stalled (unscaledDeltaTime takes it all; deltaTime stays capped).</summary>
+        public static void Stall(double seconds)
+        {
+            lastFrameTime -= seconds;
+        }
+
+        /// <summary>The app goes to the background (true) or comes back (false): OnApplicationPause(paused), then OnApplicationFocus(!paused); no frames run while it is in the background.</summary>
         public static void Pause(bool paused)
         {
+            inBackground = paused;
             foreach (Component component in AwakeScripts())
             {
                 Messages.Send(component, "OnApplicationPause", paused);
@@ -304,6 +312,7 @@ namespace EngineStandIn
             deferActivation = 0;
             QuitRequested = false;
             quitPending = false;
+            inBackground = false;
             Messages.ExceptionCount = 0;
         }
 
