@@ -44,10 +44,21 @@ public static class Host
 
     public static void Main()
     {
+        Start();
+        Run(Console.In);
+    }
+
+    /// <summary>Builds the scenes, starts the boot scene and runs frames until the game scene is up (10 s at most).</summary>
+    public static void Start()
+    {
         Scenes.Register();
         Engine.Start("DirectorScene");
         Engine.Run(StartSeconds);
-        Run(Console.In);
+        for (int i = 0; i < 100 && Engine.Find("UI") == null; i++)
+        {
+            Engine.Run(SettleSeconds);
+        }
+        Engine.Run(SettleSeconds);
     }
 
     /// <summary>Runs the command lines of the reader until it ends (then quits) or the game quits.</summary>

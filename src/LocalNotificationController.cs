@@ -39,14 +39,16 @@ public class LocalNotificationController : MonoBehaviour
     void Create(int buildingID)
     {
         currentNotificationData = StoredDataHelper.GetLocalNotificationData();
-        LocalNotificationAdapter.Instance.ScheduleNotification(currentNotificationData.TimeToNotificationInSeconds, currentNotificationData.FolderName);
+        if (currentNotificationData != null)
+            LocalNotificationAdapter.Instance.ScheduleNotification(currentNotificationData.TimeToNotificationInSeconds, currentNotificationData.FolderName);
     }
 
     void Refresh()
     {
         currentNotificationData = StoredDataHelper.GetLocalNotificationData();
         // Passes null instead of the folder name, so only the time comes from the new data.
-        LocalNotificationAdapter.Instance.ScheduleNotification(currentNotificationData.TimeToNotificationInSeconds, null);
+        if (currentNotificationData != null)
+            LocalNotificationAdapter.Instance.ScheduleNotification(currentNotificationData.TimeToNotificationInSeconds, null);
     }
 
     void RegisterDelegates()

@@ -25,7 +25,7 @@ public class TimeCounterAndRetentionReporter : MonoBehaviour
     private void Start()
     {
         DeviceData.TotalAppRunTimes++;
-        DeviceData.InstallTime = DateTime.Now;
+        DeviceData.InstallTime = DeviceData.InstallTime; // stores the first start's time, read as now until stored
         StartCoroutine(CounterCoroutine());
         ReportRetention();
         CAHelper.TryReportOneTimeEvent(

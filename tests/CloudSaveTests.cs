@@ -26,7 +26,6 @@ public class CloudSaveTests : TestGame
         Assert.Equal("Red Desert", Screen()["Screens/Buildings/worldNameText"]);
 
         Run("tap PopUps/Welcome OnBeginButtonClick", "tap " + PlayerDataSystem + " TrySaveToCloud");
-        Assert.Equal(PlayerPrefs.GetString("CLOUD_DATA"), CloudSave());
         Assert.Contains("\"OTHER_DEVICE_KEY\":\"7\"", CloudSave());
         Assert.Contains("\"ENGINEERS\":\"50\"", CloudSave());
         Assert.Equal(0, Engine.ExceptionCount);

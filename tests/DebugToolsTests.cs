@@ -1,3 +1,4 @@
+using System;
 using EngineStandIn;
 using Xunit;
 
@@ -70,6 +71,13 @@ public class DebugToolsTests : TestGame
     public void PrefsResetWipesThePrefsAndRebuildsAWorkingGame()
     {
         StartWithFirstBuilding();
+        // The old game runs one more frame after the wipe, with its cached levels wiped too; a save
+        // falling in that frame would hand its data to the new game, so the reset follows a save.
+        DateTime lastSave = PlayerDataSaver.Instance.LastSaveTime;
+        while (PlayerDataSaver.Instance.LastSaveTime == lastSave)
+        {
+            Engine.Frame();
+        }
         Run("tap PopUps/Debug/PrefsReset OnClick", "wait 0.5");
 
         Assert.True(Engine.Find("PopUps/Welcome").activeSelf);

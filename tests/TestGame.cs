@@ -19,8 +19,10 @@ public abstract class TestGame : IDisposable
         Engine.Shutdown();
         dataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
         Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", dataPath);
-        // NetworkChecker asks a public address: a test sends it to a closed loopback port instead (offline).
+        // The game's own addresses (NetworkChecker's, the remote config's defaults) go to a closed
+        // loopback port instead; a test's own loopback servers are reached directly.
         System.Net.WebRequest.DefaultWebProxy = new System.Net.WebProxy("http://127.0.0.1:1");
+        System.Net.Http.HttpClient.DefaultProxy = new System.Net.WebProxy("http://127.0.0.1:1", true);
     }
 
     public void Dispose()
@@ -35,15 +37,7 @@ public abstract class TestGame : IDisposable
     protected static void StartGame()
     {
         Engine.Shutdown();
-        Scenes.Register();
-        Engine.Start(Names.Scenes.START_SCENE);
-        Engine.Run(0.5);
-        // a cold first start can take longer: wait (10 s at most) for the game scene's first frame
-        for (int i = 0; i < 100 && Engine.Find("UI") == null; i++)
-        {
-            Engine.Run(0.1);
-        }
-        Engine.Run(0.05);
+        Host.Start();
     }
 
     /// <summary>
