@@ -186,6 +186,19 @@ public class VideoBonusTests : TestGame
     }
 
     [Fact]
+    public void AWheelBonusClaimedBeforeAnyBuildingIsBoughtClosesItsPopup()
+    {
+        StartGame();
+        Run("tap PopUps/Welcome OnBeginButtonClick", "tap HUD/BottomMenu/Buttons/Fortune_wheel OnButtonClicked",
+            "tap Screens/Fortune_wheel/Wheel OnSpinButtonClicked", "wait 5.3",
+            "tap PopUps/FortuneWheel/resultButton");
+
+        Assert.False(Active("PopUps/FortuneWheel"));
+        Assert.True(IdleCoreManager.UIReader.IsFortuneWheelBonusAvtive());
+        Assert.Equal(0, Engine.ExceptionCount);
+    }
+
+    [Fact]
     public void SpecialShopVideosAccelerateTheClockAndAddGems()
     {
         StartGame();
