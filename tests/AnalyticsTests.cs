@@ -24,11 +24,15 @@ public class AnalyticsTests : ServiceTestGame
         string userId = (string)pack["userId"];
         Assert.Contains(pack["eventPack"]["events"].AsArray(), e => (string)e["category"] == "RVAnalytics" && (string)e["label"] == "Fetched");
 
-        // the next run: no milestone or retention again, the same user; a session after two minutes away
+        // three days later: no milestone again, the retention days since the install, the same user;
+        // a session after two minutes away
         Run("quit");
+        DeviceData.InstallTime = DateTime.Now.AddDays(-3);
+        PlayerPrefs.SetString("TIME_COUNTER_LAST_TIME_REPORTED_RETENTION", DateTime.Now.AddDays(-3).ToString());
         log = StartLogged() + RunLogged("pause");
         Assert.DoesNotContain("AppStarted", log);
-        Assert.DoesNotContain("Retention", log);
+        Assert.DoesNotContain("ca3_labelName=0:00", log);
+        Assert.Contains("ca2_actionName=Retention ca3_labelName=3:00", log);
         Assert.True(RunUntil(() => server.Count("/events") >= 2));
         Assert.Equal(userId, (string)Pack(server.Requests.Last()).AsObject()["userId"]);
         PlayerPrefs.SetString("TIME_COUNTER_LAST_TIME_ONLINE", DateTime.Now.AddMinutes(-3).ToString());
