@@ -1,5 +1,6 @@
 // Stand-in for the Android Native plugin's local notifications (not available here): what one
-// notification shows and when (Time: seconds from when it is scheduled).
+// notification shows and when (Time: seconds from when it is scheduled). Its icons and foreground
+// display are the device's to draw, so their settings are taken and not kept.
 public class AndroidNotificationBuilder
 {
     public AndroidNotificationBuilder(int id, string title, string message, int time)
@@ -18,24 +19,15 @@ public class AndroidNotificationBuilder
 
     public int Time { get; }
 
-    public bool ShowsIfAppIsForeground { get; private set; }
-
-    public string IconName { get; private set; }
-
-    public string LargeIconName { get; private set; }
-
     public void ShowIfAppIsForeground(bool show)
     {
-        ShowsIfAppIsForeground = show;
     }
 
     public void SetIconName(string iconName)
     {
-        IconName = iconName;
     }
 
     public void SetLargeIcon(string largeIconName)
     {
-        LargeIconName = largeIconName;
     }
 }

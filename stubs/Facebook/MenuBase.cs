@@ -26,7 +26,7 @@ namespace Facebook.Unity.Example
             }
         }
 
-        public string LastResponse { get; private set; } = string.Empty;
+        private string LastResponse { get; set; } = string.Empty;
 
         protected abstract void GetGui();
 

@@ -1,7 +1,7 @@
 // Stand-in for UnityEngine's AndroidJavaObject (the engine and Android are not here): it hands the
 // Java class it names to a C# stand-in of that class. A stand-in is a class marked
 // [EngineStandIn.JavaClass("com.example.Name")] in any loaded assembly; `new AndroidJavaObject(name,
-// args...)` makes one with the constructor that takes those args, and Call / Call<T> call its method
+// args...)` makes one with the constructor that takes those args, and Call calls its method
 // of that name (public or not) with the args. With no stand-in for the class, Call does nothing and
 // returns default, printing one line to stderr.
 using System;
@@ -30,12 +30,6 @@ namespace UnityEngine
         public void Call(string methodName, params object[] args)
         {
             Invoke(methodName, args);
-        }
-
-        public T Call<T>(string methodName, params object[] args)
-        {
-            object result = Invoke(methodName, args);
-            return result == null ? default(T) : (T)result;
         }
 
         public void Dispose()

@@ -41,15 +41,6 @@ namespace EngineStandIn
             { return Messages.ExceptionCount; }
         }
 
-        /// <summary>The pointer position (Input.mousePosition).</summary>
-        public static Vector3 MousePosition
-        {
-            get
-            { return Input.mousePosition; }
-            set
-            { Input.mousePosition = value; }
-        }
-
         /// <summary>The labels of the GUILayout buttons drawn in the last OnGUI pass.</summary>
         public static IReadOnlyList<string> GuiButtons
         {

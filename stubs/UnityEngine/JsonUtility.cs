@@ -3,18 +3,15 @@
 // [SerializeField], private fields of base classes too); numbers, strings and bools as JSON values;
 // enums as integers (a member name as a string is read too); List<T> and arrays as JSON arrays;
 // [Serializable] classes and structs (Color {"r","g","b","a"}, Vector2/Vector3 {"x","y"[,"z"]}) as
-// objects, made without a constructor call when they have no parameterless one. An engine object
-// (Sprite, Material, AudioClip, GameObject, ...) is written as its name, and a name read for one means
-// a blank placeholder of that type with that name (the same object for the same type and name). Keys
-// the object lacks are ignored; fields the JSON lacks keep their values. Dictionaries are not
-// serialized.
+// objects, made without a constructor call when they have no parameterless one. A name read for an
+// engine object (Sprite, Material, AudioClip, GameObject, ...) means a blank placeholder of that type
+// with that name (the same object for the same type and name). Keys the object lacks are ignored;
+// fields the JSON lacks keep their values. Dictionaries are not serialized.
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
-using System.IO;
 using System.Reflection;
-using System.Text;
 using System.Text.Json;
 using EngineStandIn;
 
@@ -24,44 +21,11 @@ namespace UnityEngine
     {
         private static readonly Dictionary<(Type, string), Object> namedPlaceholders = new Dictionary<(Type, string), Object>();
 
-        public static T FromJson<T>(string json)
-        {
-            return (T)FromJson(json, typeof(T));
-        }
-
-        public static object FromJson(string json, Type type)
-        {
-            object target = SerializedFields.CreateInstance(type);
-            FromJsonOverwrite(json, target);
-            return target;
-        }
-
         public static void FromJsonOverwrite(string json, object objectToOverwrite)
         {
             using (JsonDocument document = JsonDocument.Parse(json, new JsonDocumentOptions { AllowTrailingCommas = true, CommentHandling = JsonCommentHandling.Skip }))
             {
                 ReadInto(objectToOverwrite, document.RootElement);
-            }
-        }
-
-        public static string ToJson(object obj)
-        {
-            return ToJson(obj, false);
-        }
-
-        public static string ToJson(object obj, bool prettyPrint)
-        {
-            if (obj == null)
-            {
-                return "";
-            }
-            using (MemoryStream stream = new MemoryStream())
-            {
-                using (Utf8JsonWriter writer = new Utf8JsonWriter(stream, new JsonWriterOptions { Indented = prettyPrint }))
-                {
-                    WriteObject(writer, obj);
-                }
-                return Encoding.UTF8.GetString(stream.ToArray());
             }
         }
 
@@ -208,80 +172,6 @@ namespace UnityEngine
             }
             namedPlaceholders[(type, name)] = placeholder;
             return placeholder;
-        }
-
-        private static void WriteObject(Utf8JsonWriter writer, object obj)
-        {
-            writer.WriteStartObject();
-            foreach (FieldInfo field in SerializedFields.Of(obj.GetType()))
-            {
-                writer.WritePropertyName(field.Name);
-                object value = field.GetValue(obj);
-                if (value == null && SerializedFields.ListElementType(field.FieldType) != null)
-                {
-                    // The engine writes a missing list as an empty one.
-                    writer.WriteStartArray();
-                    writer.WriteEndArray();
-                    continue;
-                }
-                WriteValue(writer, value);
-            }
-            writer.WriteEndObject();
-        }
-
-        private static void WriteValue(Utf8JsonWriter writer, object value)
-        {
-            switch (value)
-            {
-                case null:
-                    writer.WriteNullValue();
-                    return;
-                case string s:
-                    writer.WriteStringValue(s);
-                    return;
-                case bool b:
-                    writer.WriteBooleanValue(b);
-                    return;
-                case Enum e:
-                    writer.WriteNumberValue(Convert.ToInt64(e, CultureInfo.InvariantCulture));
-                    return;
-                case float f:
-                    writer.WriteNumberValue(f);
-                    return;
-                case double d:
-                    writer.WriteNumberValue(d);
-                    return;
-                case char c:
-                    writer.WriteStringValue(c.ToString());
-                    return;
-                case ulong u:
-                    writer.WriteNumberValue(u);
-                    return;
-                case Object engineObject:
-                    if (engineObject == null)
-                    {
-                        writer.WriteNullValue();
-                    }
-                    else
-                    {
-                        writer.WriteStringValue(engineObject.name);
-                    }
-                    return;
-                case IList list:
-                    writer.WriteStartArray();
-                    foreach (object item in list)
-                    {
-                        WriteValue(writer, item);
-                    }
-                    writer.WriteEndArray();
-                    return;
-            }
-            if (value.GetType().IsPrimitive)
-            {
-                writer.WriteNumberValue(Convert.ToInt64(value, CultureInfo.InvariantCulture));
-                return;
-            }
-            WriteObject(writer, value);
         }
     }
 }

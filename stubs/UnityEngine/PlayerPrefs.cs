@@ -48,14 +48,6 @@ namespace UnityEngine
             return Values.ContainsKey(key);
         }
 
-        public static void DeleteKey(string key)
-        {
-            if (Values.Remove(key))
-            {
-                changed = true;
-            }
-        }
-
         public static void DeleteAll()
         {
             Values.Clear();

@@ -15,11 +15,6 @@ namespace UnityEngine
     public class WWWForm
     {
         internal readonly List<KeyValuePair<string, string>> fields = new List<KeyValuePair<string, string>>();
-
-        public void AddField(string fieldName, string value)
-        {
-            fields.Add(new KeyValuePair<string, string>(fieldName, value ?? ""));
-        }
     }
 
     public class WWW : CustomYieldInstruction, IDisposable
