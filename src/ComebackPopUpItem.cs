@@ -49,6 +49,10 @@ public class ComebackPopUpItem : MonoBehaviour
         messageText.text = string.Format(
             "YOU WERE AWAY FOR {0} AND EARNED\n <b>{1}{2}</b> \nWHILE YOU WERE GONE!",
             timeText, incomeText, DBs.CommonSettings.CashIconTemplate);
+        doubleUpButton.gameObject.SetActive(true);
+        noThanksButton.gameObject.SetActive(true);
+        resultButton.gameObject.SetActive(false);
+        ignoreButton.interactable = true;
         RefreshVisual(info, material);
     }
 
@@ -132,6 +136,7 @@ public class ComebackPopUpItem : MonoBehaviour
         messageText.text = string.Format("YOU HAVE EARN\n <size=72>{0} </size><size=62><sprite=0></size>,\nCLAIM YOUR REWARD!",
             incomeText);
         resultButtonText.text = "CLAIM";
+        resultButton.GetComponentInChildren<Button>().onClick.RemoveAllListeners();
         resultButton.GetComponentInChildren<Button>().onClick.AddListener(() => { OnClaimButtonClicked(); });
     }
 
@@ -140,6 +145,7 @@ public class ComebackPopUpItem : MonoBehaviour
         titleText.text = "OOOPS!";
         messageText.text = "AN ERROR HAS OCCURED WHILE COLLECTING THE REWARD!";
         resultButtonText.text = "OK";
+        resultButton.GetComponentInChildren<Button>().onClick.RemoveAllListeners();
         resultButton.GetComponentInChildren<Button>().onClick.AddListener(() => { OnIgnoreButtonClicked(); });
     }
 

@@ -39,6 +39,7 @@ public class FortuneWheelPopUpItem : MonoBehaviour
 
     public void Refresh(UIVisualInfo info, Material material)
     {
+        ignoreButton.interactable = true;
         RefreshVisual(info, material);
     }
 
@@ -78,6 +79,7 @@ public class FortuneWheelPopUpItem : MonoBehaviour
         messageText.text = string.Format("YOU HAVE WON\n <size=72>{0}x <size=62><sprite=0></size> MULTIPLIER!</size>", multiplier);
         resultButtonText.text = "CLAIM";
 
+        resultButton.onClick.RemoveAllListeners();
         resultButton.onClick.AddListener(() =>
         {
             OnActivateButtonClicked();
@@ -90,6 +92,7 @@ public class FortuneWheelPopUpItem : MonoBehaviour
         messageText.text = "AN ERROR HAS OCCURED WHILE COLLECTING THE BONUS!";
         resultButtonText.text = "OK";
 
+        resultButton.onClick.RemoveAllListeners();
         resultButton.onClick.AddListener(() =>
         {
             DisableObject();

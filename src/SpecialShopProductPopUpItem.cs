@@ -29,6 +29,7 @@ public class SpecialShopProductPopUpItem : MonoBehaviour
     public void Refresh(UIVisualInfo info, Material material, SpecialShopProduct specialProduct)
     {
         resultButton.onClick.RemoveAllListeners();
+        ignoreButton.interactable = true;
         this.specialProduct = specialProduct;
         RefreshVisual(info, material);
     }

@@ -49,6 +49,7 @@ public class SpeedUpPopUpItem : MonoBehaviour
         else
             isFree = false;
 
+        ignoreButton.interactable = true;
         RefreshVisual(info, material);
     }
 

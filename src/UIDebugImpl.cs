@@ -19,10 +19,9 @@ class UIDebugImpl : UIDebug
 
     public void AddCash(Cash amount)
     {
+        // AddCurrentCash also adds the amount to the session income, so cash added here shows in
+        // income once: adding 100 to a session income of 400 makes it 500.
         currentCycleProgressDebug.AddCurrentCash(amount);
-        // Session income gets the same amount, so cash added here also shows in income: adding 100
-        // to a session income of 400 makes it 500.
-        currentCycleProgressDebug.SetCurrentSessionIncome(currentCycleProgressDebug.GetCurrentSessionIncome() + amount);
     }
 
     public void SetWorldID(int worldID)

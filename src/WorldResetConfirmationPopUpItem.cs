@@ -53,6 +53,7 @@ public class WorldResetConfirmationPopUpItem : MonoBehaviour
         yesButton.gameObject.SetActive(true);
         noButton.gameObject.SetActive(true);
         resultButton.gameObject.SetActive(false);
+        ignoreButton.interactable = true;
 
         RefreshVisual(info, material);
     }

@@ -47,6 +47,10 @@ public class DebugToolsTests : TestGame
         Assert.InRange(AddCash("\"2 M\""), 2e6, 2e6 + 10);
         Assert.InRange(AddCash("3k"), 3000, 3010);
         Assert.InRange(AddCash("\"\""), 0, 10);
+        Assert.InRange(AddCash("500"), 500, 510);
+        double sessionIncome = IdleCoreManager.UIReader.GetCurrentSessionIncome().Coins;
+        Assert.InRange(AddCash("\"5 AA\""), 5e15, 5e15 + 10);
+        Assert.InRange(IdleCoreManager.UIReader.GetCurrentSessionIncome().Coins - sessionIncome, 5e15, 5e15 + 10);
 
         var skipTime = Engine.Find("PopUps/Debug/SkipTime").GetComponent<SkipTimeButtonsController>();
         skipTime.OnClick1();

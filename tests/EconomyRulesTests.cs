@@ -169,8 +169,8 @@ public class EconomyRulesTests : TestGame
             (1e6, "1.00", "M", "Million"),
             (2.5e9, "2.50", "B", "Billion"),
             (123e12, "123", "T", "Trillion"),
-            (1e15, "1.00", "aa", "Quadrillion"),
-            (7.77e18, "7.77", "ab", "Quintillion"),
+            (1e15, "1.00", "AA", "Quadrillion"),
+            (7.77e18, "7.77", "AB", "Quintillion"),
         };
         foreach (var (value, text, suffix, name) in cases)
         {

@@ -46,8 +46,18 @@ public class PremiumShopTests : TestGame
         Assert.Equal("MULTIPLIES YOUR INCOME X4", screen[Booster + "/descriptionText"]);
         Assert.StartsWith("40 ", screen[Booster + "/buyCostText"]);
 
+        // the shown price is the one checked and charged
+        StoredData.CloudData.CommonVariables.PremiumCash = 25;
+        Run("wait 0.1");
+        Assert.False(Engine.Find(Booster + "/buyButton").GetComponent<ButtonWithPressedState>().interactable);
+        Buy(Booster);
+        Assert.Equal(1, IdleCoreManager.UIReader.GetPocketBoosterLevel());
+        Assert.Equal(25, IdleCoreManager.UIReader.GetCurrentPremiumCash());
+
+        StoredData.CloudData.CommonVariables.PremiumCash = 40;
         Buy(Booster);
         screen = Screen();
+        Assert.Equal(0, IdleCoreManager.UIReader.GetCurrentPremiumCash());
         Assert.Equal(8, Income());
         Assert.Equal("MULTIPLIES YOUR INCOME X8", screen[Booster + "/descriptionText"]);
         Assert.StartsWith("80 ", screen[Booster + "/buyCostText"]);

@@ -122,6 +122,16 @@ public class SettingsSoundsTests : TestGame
     }
 
     [Fact]
+    public void BackOnTheMainScreenQuitsWithAnalyticsOff()
+    {
+        WriteData("remote-config.json", "{\"MA_Enable\": \"false\"}");
+        StartGame();
+        Assert.DoesNotContain("[microanalytics]", Run("back", "back"));
+        Assert.True(Engine.QuitRequested);
+        Assert.Equal(0, Engine.ExceptionCount);
+    }
+
+    [Fact]
     public void SoundsPlayForBuildingsWorldsAndClicksAndNotWhileMuted()
     {
         StartGame();

@@ -74,6 +74,15 @@ public class VideoBonusTests : TestGame
         Assert.InRange(Cash() - cash, 1200, 1210);
         Assert.False(Active("PopUps/Comeback"));
 
+        // a second comeback in the same session offers the video again and its close button works
+        Run("pause");
+        StoredData.CloudData.CommonVariables.LastIncomeTime = DateTime.UtcNow.AddMinutes(-10);
+        Run("resume", "wait 0.3");
+        Assert.True(Active("PopUps/Comeback/doubleUpButton") && Active("PopUps/Comeback/noThanksButton"));
+        Assert.False(Active("PopUps/Comeback/resultButton"));
+        Run("back");
+        Assert.False(Active("PopUps/Comeback"));
+
         // under five minutes away the earnings come without the popup
         Run("wait 1", "quit");
         cash = Cash();
@@ -171,9 +180,11 @@ public class VideoBonusTests : TestGame
         Assert.StartsWith("SPIN <sprite", screen["Screens/Fortune_wheel/Wheel/spinButtonText"]);
         Run("closevideo", "tap Screens/Fortune_wheel/Wheel OnSpinButtonClicked", "wait 1.2");
         Assert.Equal("OOOPS!", Screen()["PopUps/FortuneWheel/titleText"]);
+        IdleCoreManager.UIDebug.SetFortuneWheelBonusTimeLeft(100);
         Run("tap PopUps/FortuneWheel/resultButton");
         Assert.False(Active("PopUps/FortuneWheel"));
         Assert.Equal(5, Income() / income, 6);
+        Assert.InRange(IdleCoreManager.UIReader.GetFortuneWheelBonusTimeleft(), 95, 100);
 
         // a watched video spins again; the claimed bonus multiplies the income by the piece it shows
         Run("tap Screens/Fortune_wheel/Wheel OnSpinButtonClicked", "wait 5.3");

@@ -319,6 +319,8 @@ namespace SpaceClicker_Core
 		public void TryBuyPremiumProduct(PremiumShopProduct type)
 		{
 			int cost = RV.RV.PremiumProductCost(type);
+			if (type == PremiumShopProduct.PocketBooster)
+				cost *= (int)Math.Pow(2, GetPocketBoosterLevel());
 
 			if (playerProgressData.CommonVariables.PremiumCash >= cost)
 			{

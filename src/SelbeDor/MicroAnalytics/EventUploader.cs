@@ -51,10 +51,13 @@ namespace SelbeDor.MicroAnalytics
 
 		public void BeforeQuit()
 		{
-			TrySendPacket(true);
-			if (!PlatformRecognition.IsEditor)
+			if (isEnabled && initiliazed)
 			{
-				microNative.OnApplicationGoBackgroundFocus();
+				TrySendPacket(true);
+				if (!PlatformRecognition.IsEditor)
+				{
+					microNative.OnApplicationGoBackgroundFocus();
+				}
 			}
 		}
 
