@@ -282,7 +282,7 @@ public class BuildingVisualItem : MonoBehaviour
     {
         nextIncomeSpeedLevel = DBs.CommonSettings.BuildingsIncomeSpeedBoostsLevels.Find(x => x > CachedPlayerData.GetBuildingLevel(this.buildingID));
 
-        if (nextIncomeSpeedLevel == -1)
+        if (nextIncomeSpeedLevel == 0) // Find gives 0 when no boost level is above the building's level
         {
             nextIncomeSpeedLevel = DBs.CommonSettings.MaxBuildingLevel;
         }

@@ -105,6 +105,7 @@ public class BuildingsVisualManager : MonoBehaviour
     {
         var cash = IdleCoreManager.UIReader.GetCurrentCash();
         Cash cost = 0;
+        actionAvailable = false;
 
         foreach (var building in buildings)
         {
@@ -173,9 +174,9 @@ public class BuildingsVisualManager : MonoBehaviour
 
         building.UpgradeButtonText.text = "UPGRADE";
 
-        building.IconImage.material.SetFloat("_MaskOpaqueness", 0f);
-
         building.IconImage.material = new Material(building.IconImage.material); //creation a unique material for the icon
+
+        building.IconImage.material.SetFloat("_MaskOpaqueness", 0f);
 
         soundPlayer.PlaySound(SoundType.BuildingField);
     }

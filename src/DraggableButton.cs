@@ -23,6 +23,7 @@ public class DraggableButton : Button
     {
         mouseDragStartPosition = Input.mousePosition;
         mouseDragPosition = mouseDragStartPosition;
+        mouseDragEndPosition = mouseDragStartPosition;
         mouseDragStarted = true;
     }
 

@@ -12,6 +12,11 @@ public class ForUTMChannelTesting : MonoBehaviour
 		Firebase.DynamicLinks.DynamicLinks.DynamicLinkReceived += OnDynamicLink;
 	}
 
+	private void OnDestroy()
+	{
+		Firebase.DynamicLinks.DynamicLinks.DynamicLinkReceived -= OnDynamicLink;
+	}
+
 	void OnDynamicLink(object arg1, Firebase.DynamicLinks.ReceivedDynamicLinkEventArgs args)
 	{
 		var receivedDynamicLink = args;

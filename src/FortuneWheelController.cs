@@ -46,7 +46,7 @@ public class FortuneWheelController : MonoBehaviour
         OnFortuneWheelRewardClaimedAction += OnFortuneWheelRewardClaimed;
         board.transform.eulerAngles = new Vector3(0, 0, (float)DeviceData.LastFortuneWheelAngle);
         spinning = false;
-        anglePerItem = 360 / fortuneWheelPieces.Count;
+        anglePerItem = 360f / fortuneWheelPieces.Count;
         newFortuneWheelBonus = DBs.CommonSettings.CurrentFortuneWheelBonusMultiplier;
         Refresh();
     }

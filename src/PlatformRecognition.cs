@@ -29,7 +29,7 @@ public class PlatformRecognition
     public static bool IsAndroidTV => IsTV && IsAndroidDevice;
     public static bool IsAppleTV => IsTV && IsAppleDevice;
 
-    public static bool IsAndroidMobile => IsMobile || IsAndroidDevice;
+    public static bool IsAndroidMobile => IsMobile && IsAndroidDevice;
     public static bool IsIOSMobile => IsMobile && IsAppleDevice;
 
     public static bool IsEditor

@@ -59,12 +59,17 @@ public class PlayerDataCloudBridge : SaveLoadManager<PlayerDataCloudBridge>
         PlayerDataFacadeMain.Lock();
 
         PlayerDataFacade result = new PlayerDataFacade(new PlayerData(new PlayerDataContainer()));
-        result = PlayerDataConflictResolver.Resolve(older, newer, result);
+        try
+        {
+            result = PlayerDataConflictResolver.Resolve(older, newer, result);
 
-        // merge any unknown data
-        result.PlayerData.Data.MergeUnknownData(older.PlayerData.Data, newer.PlayerData.Data);
-
-        PlayerDataFacadeMain.Unlock();
+            // merge any unknown data
+            result.PlayerData.Data.MergeUnknownData(older.PlayerData.Data, newer.PlayerData.Data);
+        }
+        finally
+        {
+            PlayerDataFacadeMain.Unlock();
+        }
         return result;
     }
 

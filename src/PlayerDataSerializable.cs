@@ -30,16 +30,21 @@ public abstract class PlayerDataSerializable
     {
         initializationStack.Push(true);
 
-        cachedData = new PlayerDataContainer(node.ToString());
-        SetKey(key);
+        try
+        {
+            cachedData = new PlayerDataContainer(node.ToString());
+            SetKey(key);
 
-        InitWithDefaults();
+            InitWithDefaults();
 
-        cachedData = new PlayerDataContainer(node.ToString());
-        ReadCloudData();
-        GetDataToCloud();
-
-        initializationStack.Pop();
+            cachedData = new PlayerDataContainer(node.ToString());
+            ReadCloudData();
+            GetDataToCloud();
+        }
+        finally
+        {
+            initializationStack.Pop();
+        }
     }
 
     public void MarkAsSerializableClass(string key)

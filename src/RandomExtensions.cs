@@ -35,7 +35,7 @@ public static class RandomExtensions
         {
             element = list.RandomElement();
         }
-        while (list.Count > 1 && element.Equals(elementToExclude));
+        while (list.Exists(x => !x.Equals(elementToExclude)) && element.Equals(elementToExclude));
         return element;
     }
 

@@ -147,7 +147,7 @@ public class RemoteECPM : MonoBehaviour
 	{
 		float result;
 		string s = ExtractAndDecodeField(httpBytes, ecpmSecretPass, "ecpm");
-		bool flag = float.TryParse(s, out result);
+		bool flag = float.TryParse(s, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out result);
 		if (flag)
 		{
 			Debug.Log("ECPM: Ecpm decoded : " + result + " : will multiply by " + modifierVal);

@@ -32,7 +32,7 @@ public class SettingsMusicButtonController : MonoBehaviour
 	public void Init(UIVisualInfo info)
 	{
 		RefreshVisual(info);
-		if (!DeviceData.Music && !isMuted)
+		if (!DeviceData.Music)
 		{
 			MuteMusic(info);
 		}

@@ -32,7 +32,7 @@ public class SettingsSoundsButtonController : MonoBehaviour
 	public void Init(UIVisualInfo info)
 	{
 		RefreshVisual(info);
-		if (!DeviceData.SFX && !isMuted)
+		if (!DeviceData.SFX)
 		{
 			MuteSFX(info);
 		}

@@ -56,7 +56,7 @@ public class SpecialShopProductPopUpItem : MonoBehaviour
             SelbeDor.Offers.GemsStack.Collected.LogEvent();
         }
 
-        DisableObject();
+        DisableObject(true);
     }
 
     private void RefreshVisual(UIVisualInfo info, Material material)
@@ -93,11 +93,11 @@ public class SpecialShopProductPopUpItem : MonoBehaviour
         resultButton.onClick.AddListener(() => DisableObject());
     }
 
-    private void DisableObject()
+    private void DisableObject(bool wasCollected = false)
     {
-        if (specialProduct == SpecialShopProduct.ClockAccelerator)
+        if (!wasCollected && specialProduct == SpecialShopProduct.ClockAccelerator)
             SelbeDor.Offers.ClockAccelerator.Skipped.LogEvent();
-        else if (specialProduct == SpecialShopProduct.GemsStack)
+        else if (!wasCollected && specialProduct == SpecialShopProduct.GemsStack)
             SelbeDor.Offers.GemsStack.Skipped.LogEvent();
 
         gameObject.SetActive(false);

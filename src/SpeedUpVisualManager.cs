@@ -31,6 +31,9 @@ public class SpeedUpVisualManager : MonoBehaviour
     {
         DeviceData.SpeedUpButtonDisplayedTime = DateTime.UtcNow;
         DeviceData.SpeedUpDisplayedCount++;
+
+        if (isAnimating)
+            StartCoroutine(SpeedUpBonusActivated());
     }
 
     void Awake()

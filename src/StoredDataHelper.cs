@@ -104,6 +104,7 @@ public class StoredDataHelper
         Cash plusIncome = IdleCoreManager.UIReader.GetTotalIncomes(false);
 
         if (leftToPay.Coins <= 0) return 0;
+        if (plusIncome.Coins <= 0) return -1; // no income: the cost is never reached, so no notification
 
         int firstSpeedUpAdditionalMultiplier = 0;
         int secondSpeedUpAdditionalMultiplier = 0;

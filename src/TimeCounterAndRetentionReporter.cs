@@ -79,6 +79,7 @@ public class TimeCounterAndRetentionReporter : MonoBehaviour
             int retentionDay = GetRetentionDay();
             DeviceData.SessionTime++;
             DeviceData.TotalTimeInApp += TimeSpan.FromSeconds(1d);
+            AddSecondsSpentInGameInDay(retentionDay, 1);
 
             if (retentionDay > DeviceData.MaxRetentionDay)
             {

@@ -84,11 +84,11 @@ public class UpgradeVisualItem : MonoBehaviour
 
         if (hasEnoughCurrencyForUpgrade)
         {
-            upgradeButtonPressedStateBG.color = DBs.UIVisuals.UIVisualInfos[CachedPlayerData.CachedWorldID].UpgradeButtonPressedBG;
+            upgradeButtonPressedStateBG.color = DBs.UIVisuals.UIVisualInfos.Find(x => x.WorldID == CachedPlayerData.CachedWorldID).UpgradeButtonPressedBG;
         }
         else
         {
-            upgradeButtonPressedStateBG.color = DBs.UIVisuals.UIVisualInfos[CachedPlayerData.CachedWorldID].UpgradeButtonDisabledBG;
+            upgradeButtonPressedStateBG.color = DBs.UIVisuals.UIVisualInfos.Find(x => x.WorldID == CachedPlayerData.CachedWorldID).UpgradeButtonDisabledBG;
         }
 
         upgradeButtonAnimationController.CheckButtonState(hasEnoughCurrencyForUpgrade);

@@ -80,6 +80,7 @@ public class UpgradesVisualManager : MonoBehaviour
         Cash cash = IdleCoreManager.UIReader.GetCurrentCash();
 
         Cash price = new Cash(0);
+        actionAvailable = false;
         foreach (var item in currentUpgrades)
         {
             price = item.NextLevelCost;

@@ -29,10 +29,12 @@ public class AnalyticsTests : ServiceTestGame
         Run("quit");
         DeviceData.InstallTime = DateTime.Now.AddDays(-3);
         PlayerPrefs.SetString("TIME_COUNTER_LAST_TIME_REPORTED_RETENTION", DateTime.Now.AddDays(-3).ToString());
-        log = StartLogged() + RunLogged("pause");
+        log = StartLogged() + RunLogged("wait 1.1", "pause");
         Assert.DoesNotContain("AppStarted", log);
         Assert.DoesNotContain("ca3_labelName=0:00", log);
         Assert.Contains("ca2_actionName=Retention ca3_labelName=3:00", log);
+        // the seconds played on the install day are reported once that day is over
+        Assert.Matches("ca2_actionName=Engagement ca3_labelName=Separate. Day-00 ca4_eValue=[1-9]", log);
         Assert.True(RunUntil(() => server.Count("/events") >= 2));
         Assert.Equal(userId, (string)Pack(server.Requests.Last()).AsObject()["userId"]);
         PlayerPrefs.SetString("TIME_COUNTER_LAST_TIME_ONLINE", DateTime.Now.AddMinutes(-3).ToString());

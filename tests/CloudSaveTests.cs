@@ -37,6 +37,15 @@ public class CloudSaveTests : TestGame
     }
 
     [Fact]
+    public void ASnapshotTheResolverCannotReadLeavesTheGameSavingItsOwnProgress()
+    {
+        WriteData("cloud-save.json", "{\"COMMON_VARIABLES\": []}");
+        StartGame();
+        Run("tap PopUps/Welcome OnBeginButtonClick", "tap \"Screens/Buildings/waterfall/BuildingItem(Clone)\" OnUpgradeButtonClick", "wait 1.1");
+        Assert.Contains("\"BUILDINGS_PROGRESS_DATA\":[{\"ID\":\"0\",\"LEVEL\":\"1\"", PlayerPrefs.GetString("CLOUD_DATA"));
+    }
+
+    [Fact]
     public void ASnapshotChangedByAnotherDeviceSinceItWasReadIsResolvedBeforeTheCommit()
     {
         StartGame();

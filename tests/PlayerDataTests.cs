@@ -40,6 +40,9 @@ public class PlayerDataTests : TestGame
     [Fact]
     public void NestedExampleClassesAndListsKeepEveryValueThroughJson()
     {
+        // a read that fails (a list of a type the library does not take) leaves later changes counted
+        Assert.ThrowsAny<System.Exception>(() => new PlayerDataList<decimal>(SimpleJSON.JSONNode.Parse("[\"1\"]"), "L"));
+
         var a = new ExampleClassA();
         a.B = 5;
         a.C = "see";

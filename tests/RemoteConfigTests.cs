@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using EngineStandIn;
 using Xunit;
@@ -42,6 +43,17 @@ public class RemoteConfigTests : ServiceTestGame
         StartLogged();
         Assert.Equal(60, (int)RV.RV.MicroAnalyticsSendTimeSpan);
         Assert.Equal(2.5f, (float)RV.RV.EcpmStaticGlobalModifier);
+        // a device whose decimal separator is a comma reads the same value
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try
+        {
+            Assert.Equal(2.5f, (float)RV.RV.EcpmStaticGlobalModifier);
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
         Assert.False(RV.RV.EnableNotifications);
         Assert.Equal(new List<int> { 100, 200 }, RV.RV.LocalNotificationSeconds);
         Assert.Equal("default", (string)RV.RV.DebugTestValue1);

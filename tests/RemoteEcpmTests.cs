@@ -1,3 +1,4 @@
+using System.Globalization;
 using EngineStandIn;
 using Xunit;
 
@@ -24,8 +25,18 @@ public class RemoteEcpmTests : ServiceTestGame
             : r.Target == Rewarded + "PL.json" ? (200, Encoded("ecpm", "12", "ecpm-pass"))
             : (404, ""));
         Configure(server);
-        StartLogged();
-        Assert.True(RunUntil(() => DeviceData.EcpmStatic > 0 && DeviceData.EcpmRewarded > 0));
+        // on a device whose decimal separator is a comma
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try
+        {
+            StartLogged();
+            Assert.True(RunUntil(() => DeviceData.EcpmStatic > 0 && DeviceData.EcpmRewarded > 0));
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
         Assert.Equal("PL", DeviceData.EcpmCountryCode);
         Assert.Equal(2.5f, DeviceData.EcpmStatic);
         Assert.Equal(12f, DeviceData.EcpmRewarded);

@@ -146,6 +146,10 @@ public class SettingsSoundsTests : TestGame
         Run("tap PopUps TryDisplaySettingsPopUp", "tap PopUps/Settings/Sounds/Toggle", "tap PopUps/Settings/Music/Toggle", "tap PopUps/Settings/CloseButton");
         Assert.True(Music().mute);
         Assert.DoesNotContain("[sound]", Run("tap HUD/BottomMenu/Buttons/Buildings/button", "tap " + Building + " OnUpgradeButtonClick"));
+        // reopened, the settings show both toggles off
+        Run("tap PopUps TryDisplaySettingsPopUp");
+        Assert.Equal(("OFF", "OFF"), (Screen()["PopUps/Settings/Sounds/stateText"], Screen()["PopUps/Settings/Music/stateText"]));
+        Run("tap PopUps/Settings/CloseButton");
 
         Run("wait 1", "quit");
         StartGame();
@@ -181,6 +185,18 @@ public class SettingsSoundsTests : TestGame
         Run("tap HUD/BottomMenu/Buttons/Buildings OnButtonClicked", "tap Screens/Buildings/multiBuyButton OnClick", "tap Screens/Buildings/multiBuyButton OnClick",
             "tap " + Building + " OnUpgradeButtonClick");
         Assert.Equal("25", Screen()["Screens/Buildings/waterfall/BuildingItem(Clone)/levelText"]);
+
+        // with every building bought there is no first buy left, so the buildings' reminder stops
+        Run("tap Screens/Buildings/multiBuyButton OnClick", "tap Screens/Buildings/multiBuyButton OnClick");
+        for (int i = 1; i < 10; i++)
+        {
+            Run("tap \"Screens/Buildings/waterfall/BuildingItem(Clone)#" + i + "\" OnUpgradeButtonClick", "tap PopUps/GameStory OnIgnoreButtonClick");
+        }
+        Transform buildingsReminder = Engine.Find("Screens/Buildings/actionAnimation").transform;
+        Run("wait 1.5");
+        Vector3 still = buildingsReminder.localRotation.eulerAngles;
+        Run("wait 6.5");
+        Assert.Equal(still, buildingsReminder.localRotation.eulerAngles);
         Assert.Equal(0, Engine.ExceptionCount);
     }
 }

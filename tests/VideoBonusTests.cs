@@ -114,6 +114,10 @@ public class VideoBonusTests : TestGame
         Assert.InRange(IdleCoreManager.UIReader.GetSpeedUpBonusTimeLeft(), 59, 60);
         Assert.True(icon.GetComponent<SpeedUpVisualManager>().IsAnimating);
 
+        // the icon hidden and shown again while the bonus runs: its animation goes on to the end
+        icon.SetActive(false);
+        Run("wait 0.1");
+        icon.SetActive(true);
         IdleCoreManager.UIDebug.SetSpeedUpBonustimeLeft(0.2);
         Run("wait 0.5");
         Assert.Equal(income, Income(), 6);

@@ -236,7 +236,7 @@ namespace RV
 
             try
             {
-                result = Convert.ToDouble(stringValue);
+                result = Convert.ToDouble(stringValue, System.Globalization.CultureInfo.InvariantCulture);
             }
             catch
             {
@@ -244,7 +244,7 @@ namespace RV
 
                 try
                 {
-                    result = Convert.ToDouble(defaultValue);
+                    result = Convert.ToDouble(defaultValue, System.Globalization.CultureInfo.InvariantCulture);
                 }
                 catch
                 {

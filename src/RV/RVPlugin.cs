@@ -45,7 +45,7 @@ namespace RV
                     yield return null;
                 }
 
-                if (fetchTask.IsFaulted || fetchTask.IsCanceled)
+                if (fetchTask.IsFaulted || fetchTask.IsCanceled || !fetchTask.IsCompleted)
                 {
                     reportAnalyticsEvent = () => { SelbeDor.RVAnalytics.Failed.FailedOnFetch.LogEvent(); };
                     isRemoteConfig = false;

@@ -180,7 +180,7 @@ namespace SelbeDor
                 }
             }
 
-            public class ShowFailed : CA.AnalyticsLabel<ShowVideo>
+            public class ShowFailed : CA.AnalyticsLabel<ShowFailed>
             {
                 public static void LogEvent(float value)
                 {

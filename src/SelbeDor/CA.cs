@@ -139,7 +139,7 @@ namespace SelbeDor
             foreach (var additionalParameter in additionalParameters)
             {
                 parameters.Add(string.Format("ca{0}_{1}", standardKeySuffix, additionalParameter.Key),
-                    additionalParameter.Value.ToString());
+                    System.Convert.ToString(additionalParameter.Value, System.Globalization.CultureInfo.InvariantCulture));
                 standardKeySuffix++;
             }
 
@@ -198,7 +198,7 @@ namespace SelbeDor
             int i = 0;
             foreach (var parameter in parameters)
             {
-                firebaseParameters[i] = new Parameter(parameter.Key, parameter.Value.ToString());
+                firebaseParameters[i] = new Parameter(parameter.Key, System.Convert.ToString(parameter.Value, System.Globalization.CultureInfo.InvariantCulture));
                 i++;
             }
 

@@ -46,8 +46,8 @@ namespace SpaceClicker_Core
 				for (int i = 0; i < count; i++)
 				{
 					double k = Math.Pow(2, level - index + i);
-					cost.Coins += DBs.BuildingsEconomyDB(worldID, 1, false).Buildings[bID].EconomyInfo[index].Cost *
-					                   k;
+					cost.Coins += level + i < index ? DBs.BuildingsEconomyDB(worldID, 1, false).Buildings[bID].EconomyInfo[level + i].Cost :
+					                   DBs.BuildingsEconomyDB(worldID, 1, false).Buildings[bID].EconomyInfo[index].Cost * k;
 				}
 			}
 

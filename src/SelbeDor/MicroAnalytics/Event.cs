@@ -18,7 +18,7 @@ namespace SelbeDor.MicroAnalytics
 			}
 			else
 			{
-				this[key] = value.ToString();
+				this[key] = Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture);
 			}
 			return this;
 		}

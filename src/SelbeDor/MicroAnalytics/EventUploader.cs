@@ -137,7 +137,7 @@ namespace SelbeDor.MicroAnalytics
 			rootNode[SESSION_ID] = sessionId;
 			rootNode[GUID_KEYWORD] = Guid.NewGuid().ToString();
 			AddExperimentsInfo();
-			rootNode[EVENTS_PACK_KEYWORD][OS_KEYWORD] = "Android";
+			rootNode[EVENTS_PACK_KEYWORD][OS_KEYWORD] = PlatformRecognition.IsAppleDevice ? "iOS" : "Android";
 		}
 
 		public string UserID
