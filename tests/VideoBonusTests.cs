@@ -264,6 +264,10 @@ public class VideoBonusTests : TestGame
         Assert.False(Active("PopUps/WorldResetConfirmation"));
         Assert.Equal(Math.Floor(engineers + more * 1.2), CachedPlayerData.CachedEngineersCount);
         Assert.Equal(0, CachedPlayerData.CachedWorldID);
+
+        // shown again after the watched video, its close button closes it
+        Run("tap Screens/Reset_world/normalResetWorldButton OnNormalResetClick", "back");
+        Assert.False(Active("PopUps/WorldResetConfirmation"));
         Assert.Equal(0, Engine.ExceptionCount);
     }
 }
