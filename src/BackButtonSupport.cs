@@ -23,8 +23,8 @@ public class BackButtonSupport : MonoBehaviour
 	{
 		if (overrideAllBackButtons)
 		{
-			BackButtonSupport[] array = Resources.FindObjectsOfTypeAll(typeof (BackButtonSupport)) as BackButtonSupport[];
-			foreach (BackButtonSupport backButtonSupport in array)
+			BackButtonSupport[] backButtons = Resources.FindObjectsOfTypeAll(typeof (BackButtonSupport)) as BackButtonSupport[];
+			foreach (BackButtonSupport backButtonSupport in backButtons)
 			{
 				if (backButtonSupport.GetInstanceID() != GetInstanceID())
 				{
@@ -38,8 +38,8 @@ public class BackButtonSupport : MonoBehaviour
 	{
 		if (overrideAllBackButtons)
 		{
-			BackButtonSupport[] array = Resources.FindObjectsOfTypeAll(typeof (BackButtonSupport)) as BackButtonSupport[];
-			foreach (BackButtonSupport backButtonSupport in array)
+			BackButtonSupport[] backButtons = Resources.FindObjectsOfTypeAll(typeof (BackButtonSupport)) as BackButtonSupport[];
+			foreach (BackButtonSupport backButtonSupport in backButtons)
 			{
 				if (backButtonSupport.GetInstanceID() != GetInstanceID())
 				{

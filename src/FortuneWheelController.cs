@@ -120,9 +120,9 @@ public class FortuneWheelController : MonoBehaviour
         }
         else
         {
-            var fortuneWheel =
+            var matchingPieces =
                 fortuneWheelPieces.FindAll(x => x.Multiplier == 4);
-            var randomElement = RandomExtensions.RandomElement(fortuneWheel);
+            var randomElement = RandomExtensions.RandomElement(matchingPieces);
             bonusIndex = fortuneWheelPieces.IndexOf(randomElement);
         }
 
@@ -147,10 +147,10 @@ public class FortuneWheelController : MonoBehaviour
 
         int winningMultiplier = RandomExtensions.RandomWithProbability(randomizerElements);
 
-        var fortuneWheel =
+        var matchingPieces =
             fortuneWheelPieces.FindAll(x => x.Multiplier == winningMultiplier);
 
-        var randomElement = RandomExtensions.RandomElement(fortuneWheel);
+        var randomElement = RandomExtensions.RandomElement(matchingPieces);
         return fortuneWheelPieces.IndexOf(randomElement);
     }
 

@@ -84,8 +84,8 @@ public class PopUPManager : Singleton<PopUPManager>
         popUpItem.PopUpImage.material.SetColor("_B", visualInfo.PopupFadeColor);
         popUpItem.PopUpIcon = visualInfo.PopUpWorldResetIcon;
 
-        double engineersPrice = IdleCoreManager.UIReader.GetEngineersCountAfterReset();
-        popUpItem.Refresh(engineersPrice,  visualInfo, popUPMaterialSource, isVideoReset);
+        double engineersCountAfterReset = IdleCoreManager.UIReader.GetEngineersCountAfterReset();
+        popUpItem.Refresh(engineersCountAfterReset,  visualInfo, popUPMaterialSource, isVideoReset);
     }
 
     public void TryDisplayWelcomePopUp()
@@ -396,22 +396,22 @@ public class PopUPManager : Singleton<PopUPManager>
         int hour = ts.Hours;
         int min = ts.Minutes;
 
-        string str = string.Empty;
+        string comebackTime = string.Empty;
 
         if (day != 0)
         {
-            str = day + "d " + hour + "h " + min + "m"; 
+            comebackTime = day + "d " + hour + "h " + min + "m"; 
         }
         else if (hour != 0)
         {
-            str = hour + "h " + min + "m"; 
+            comebackTime = hour + "h " + min + "m"; 
         }
         else if (min > 5)
         {
-            str = min + "m"; 
+            comebackTime = min + "m"; 
         }
 
-        return str;
+        return comebackTime;
     }
 
     private string GetComebackIncome(double income)

@@ -69,7 +69,7 @@ public class SettingsMusicButtonController : MonoBehaviour
 
 		UIVisualInfo refreshedInfo = DBs.UIVisuals.UIVisualInfos[CachedPlayerData.CachedWorldID];
 
-		var prevSFXvalue = DeviceData.Music;
+		var prevMusicValue = DeviceData.Music;
 
 		if (mainBG.transform.localPosition.x >= 0)
 		{
@@ -82,7 +82,7 @@ public class SettingsMusicButtonController : MonoBehaviour
 			MuteMusic(refreshedInfo);
 		}
 
-		if(prevSFXvalue != DeviceData.Music)
+		if(prevMusicValue != DeviceData.Music)
         {
 			Singleton<SoundManager>.Instance.PlayButtonClick();
         }

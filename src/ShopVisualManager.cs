@@ -73,21 +73,21 @@ public class ShopVisualManager : MonoBehaviour
 		List<ShopVisualInfo> infos = DBs.ShopVisualInfoDB(CachedPlayerData.CachedWorldID).Infos;
 		GameObject item = null;
 
-		foreach (ShopVisualInfo x in infos)
+		foreach (ShopVisualInfo info in infos)
 		{
-			switch (x.Type)
+			switch (info.Type)
 			{
 				case ShopElementType.PremiumProduct:
 					item = Instantiate(shopPremiumPrefab, waterfall);
-					item.GetComponent<ShopPremiumVisualItem>().Init(x, material);
+					item.GetComponent<ShopPremiumVisualItem>().Init(info, material);
 					break;
 				case ShopElementType.InAppProduct:
 					item = Instantiate(shopInAppPrefab, waterfall);
-					item.GetComponent<ShopInAppVisualItem>().Init(x, material);
+					item.GetComponent<ShopInAppVisualItem>().Init(info, material);
 					break;
 				case ShopElementType.Other:
 					item = Instantiate(specialShopElementPrefab, waterfall);
-					item.GetComponent<SpecialShopElementVisualItem>().Init(x, material);
+					item.GetComponent<SpecialShopElementVisualItem>().Init(info, material);
 					break;
 			}
 			item.transform.localScale = Vector3.one;

@@ -19,7 +19,7 @@ public class SoundManager : Singleton<SoundManager>
         CoreEventsUnityImpl.OnWorldChangedAction -= PlayOnWorldChangedSound;
     }
 
-    private void PlayOnWorldChangedSound(int variation)
+    private void PlayOnWorldChangedSound(int worldID)
     {
         player.PlaySound(SoundType.NextLevelButtonClicked);
     }

@@ -8,12 +8,12 @@ public class WorldsCoversVisualManager : MonoBehaviour
 
     void Start()
     {
-        int count = 1;
+        int worldID = 1;
 
 		foreach (var item in beforeUnlockScreens)
         {
-            item.Init(count);
-            count++;
+            item.Init(worldID);
+            worldID++;
         }
     }
 
