@@ -53,7 +53,7 @@ public class BuildingsVisualManager : MonoBehaviour
    
         worldNameText.text = info.WorldName;
         
-        SpawnBuildngs();
+        SpawnBuildings();
     }
 
     #region UnityMethods
@@ -123,7 +123,7 @@ public class BuildingsVisualManager : MonoBehaviour
         }
     }
 
-    private void SpawnBuildngs()
+    private void SpawnBuildings()
     {
         ClearListBeforeSpawning();
 

@@ -49,12 +49,12 @@ public class FortuneWheelVisualManager : MonoBehaviour
 
     private void Awake()
     {
-        actionAnimation.OnAnimationEnd += OnActioAnimationEnd;
+        actionAnimation.OnAnimationEnd += OnActionAnimationEnd;
     }
 
     private void OnDestroy()
     {
-        actionAnimation.OnAnimationEnd -= OnActioAnimationEnd;
+        actionAnimation.OnAnimationEnd -= OnActionAnimationEnd;
     }
 
     void Update()
@@ -75,7 +75,7 @@ public class FortuneWheelVisualManager : MonoBehaviour
         }
     }
 
-    private void OnActioAnimationEnd()
+    private void OnActionAnimationEnd()
     {
         lastActionAnimationTime = DateTime.UtcNow;
     }

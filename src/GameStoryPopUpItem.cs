@@ -33,14 +33,14 @@ public class GameStoryPopUpItem : MonoBehaviour
         RefreshVisual(info, material, buildingID);
     }
 
-    private void RefreshVisual(UIVisualInfo info, Material material, int buildindID)
+    private void RefreshVisual(UIVisualInfo info, Material material, int buildingID)
     {
         exitButtonNormalBG.material = new Material(material);
         exitButtonNormalBG.material.SetColor("_R", info.SettingsExitButtonNormalMainBG);
         exitButtonNormalBG.material.SetColor("_B", info.SettingsExitButtonNormalSecondBG);
         exitButtonPressedBG.color = info.SettingsExitButtonPressedBG;
 
-        BuildingVisualInfo buildingInfo = DBs.BuildingsVisualInfoDB(IdleCoreManager.UIReader.GetCurrentWorldID()).Infos[buildindID % 10];
+        BuildingVisualInfo buildingInfo = DBs.BuildingsVisualInfoDB(IdleCoreManager.UIReader.GetCurrentWorldID()).Infos[buildingID % 10];
         iconBG.color = info.PopupGameStoryIconBG;
         titleText.text = buildingInfo.Name;
         storyNote.text = buildingInfo.StoryNote;

@@ -67,16 +67,16 @@ public class MultiBuyButtonController : MonoBehaviour
         }
         else
         {
-            int maximalNumberOfLevelsAfforable = IdleCoreManager.UIReader.GetWorldFirstBuildingAvailableUpgradesCount();
-            if (maximalNumberOfLevelsAfforable >= 50)
+            int maximalNumberOfLevelsAffordable = IdleCoreManager.UIReader.GetWorldFirstBuildingAvailableUpgradesCount();
+            if (maximalNumberOfLevelsAffordable >= 50)
             {
                 DeviceData.CurrentMultiBuyMultiplier = MultiBuyMultiplier.X50;
             }
-            else if (maximalNumberOfLevelsAfforable >= 25)
+            else if (maximalNumberOfLevelsAffordable >= 25)
             {
                 DeviceData.CurrentMultiBuyMultiplier = MultiBuyMultiplier.X25;
             }
-            else if (maximalNumberOfLevelsAfforable >= 10)
+            else if (maximalNumberOfLevelsAffordable >= 10)
             {
                 DeviceData.CurrentMultiBuyMultiplier = MultiBuyMultiplier.X10;
             }

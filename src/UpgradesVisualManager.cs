@@ -38,13 +38,13 @@ public class UpgradesVisualManager : MonoBehaviour
     void Awake()
     {
         CoreEventsUnityImpl.OnUpgradeBoughtAction += Refresh;
-        actionAnimation.OnAnimationEnd += OnActioAnimationEnd;
+        actionAnimation.OnAnimationEnd += OnActionAnimationEnd;
     }
 
     void OnDestroy()
     {
         CoreEventsUnityImpl.OnUpgradeBoughtAction -= Refresh;
-        actionAnimation.OnAnimationEnd -= OnActioAnimationEnd;
+        actionAnimation.OnAnimationEnd -= OnActionAnimationEnd;
     }
 
     void Start()
@@ -70,7 +70,7 @@ public class UpgradesVisualManager : MonoBehaviour
         }
     }
 
-    void OnActioAnimationEnd()
+    void OnActionAnimationEnd()
     {
         lastActionAnimationTime = System.DateTime.UtcNow;
     }

@@ -39,12 +39,12 @@ public class WorldResetVisualManager : MonoBehaviour
 
     void Awake()
     {
-        actionAnimation.OnAnimationEnd += OnActioAnimationEnd;
+        actionAnimation.OnAnimationEnd += OnActionAnimationEnd;
     }
 
     void OnDestroy()
     {
-        actionAnimation.OnAnimationEnd -= OnActioAnimationEnd;
+        actionAnimation.OnAnimationEnd -= OnActionAnimationEnd;
     }
 
     void Update()
@@ -88,7 +88,7 @@ public class WorldResetVisualManager : MonoBehaviour
         }
     }
 
-    void OnActioAnimationEnd()
+    void OnActionAnimationEnd()
     {
         lastActionAnimationTime = System.DateTime.UtcNow;
     }
