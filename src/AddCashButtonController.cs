@@ -19,7 +19,6 @@ public class AddCashButtonController : MonoBehaviour
 	{
 		string value = string.Empty;
 		string shortName = string.Empty;
-		Cash valueCash = (Cash)0;
 		double valueDouble = 0;
 		float power = 0;
 
@@ -37,8 +36,7 @@ public class AddCashButtonController : MonoBehaviour
 		power = GetPowerIndex(shortName);
 
 		double.TryParse(value, out valueDouble);
-		valueCash = (Cash)(valueDouble * System.Math.Pow(10, power));
-		return valueCash;
+		return valueDouble * System.Math.Pow(10, power);
 	}
 
 	float GetPowerIndex(string shortName)

@@ -51,8 +51,7 @@ public class BackButtonSupport : MonoBehaviour
 
 	protected virtual void Update()
 	{
-		BackButtonSupport[] array = overridingBackButtons;
-		foreach (BackButtonSupport backButtonSupport in array)
+		foreach (BackButtonSupport backButtonSupport in overridingBackButtons)
 		{
 			if ((bool)backButtonSupport && backButtonSupport.isActiveAndEnabled)
 			{

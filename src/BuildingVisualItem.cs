@@ -156,8 +156,6 @@ public class BuildingVisualItem : MonoBehaviour
             {
                 incomeText.text = $"{income.ValueAsString().value} {income.ValueAsString().suffix} {income.GetIcon()}";
             }
-
-            int upgradeBonus = IdleCoreManager.UIReader.GetBuildingUpgradeBonus(buildingID);
         }
         else
         {
@@ -376,8 +374,7 @@ public class BuildingVisualItem : MonoBehaviour
     {
         var multiBuyPosition = DeviceData.CurrentMultiBuyMultiplier.ToString();
         multiBuyPosition = multiBuyPosition.TrimStart('X');
-        var result = Convert.ToInt32(multiBuyPosition);
-        return result;
+        return Convert.ToInt32(multiBuyPosition);
     }
 
     #endregion

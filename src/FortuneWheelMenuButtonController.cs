@@ -38,8 +38,7 @@ public class FortuneWheelMenuButtonController : MonoBehaviour
             timeleftBG.color = DBs.UIVisuals.UIVisualInfos[CachedPlayerData.CachedWorldID].MenuBarSecondBG;
             double timeLeftSeconds = IdleCoreManager.UIReader.GetFortuneWheelBonusTimeleft();
             var t = TimeSpan.FromSeconds(timeLeftSeconds);
-            var str = string.Format("{0}H {1}M", t.Hours, t.Minutes);
-            timeLeft.GetComponentInChildren<TextMeshProUGUI>().text = str;
+            timeLeft.GetComponentInChildren<TextMeshProUGUI>().text = string.Format("{0}H {1}M", t.Hours, t.Minutes);
             currentBonus.GetComponent<Text>().color = timeleftBG.color;
         }
     }

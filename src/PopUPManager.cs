@@ -271,8 +271,6 @@ public class PopUPManager : Singleton<PopUPManager>
         DebugPopUpItem popUpItem = debugPopUp.GetComponent<DebugPopUpItem>();
         popUpItem.gameObject.SetActive(true);
         isAnyPopUpActive = true;
-
-        UIVisualInfo visualInfo = DBs.UIVisuals.UIVisualInfos.Find(x => x.WorldID == CachedPlayerData.CachedWorldID);
     }
     #endregion
 
@@ -302,8 +300,6 @@ public class PopUPManager : Singleton<PopUPManager>
 
     private void SetSpeedUpShowDelayAfterAppStart()
     {
-        int worldID = CachedPlayerData.CachedWorldID;
-
         DeviceData.LastSpeedUpPopup = DateTime.UtcNow;
         DeviceData.LastSpeedUpPopup = DeviceData.LastSpeedUpPopup.AddSeconds(-5);
     }
@@ -418,9 +414,7 @@ public class PopUPManager : Singleton<PopUPManager>
     {
         Cash value = income;
 
-        string comebackIncome = string.Format("{0} {1}", value.ValueAsString().value, value.ValueAsString().suffix);
-
-        return comebackIncome;
+        return string.Format("{0} {1}", value.ValueAsString().value, value.ValueAsString().suffix);
     }
 
     #endregion

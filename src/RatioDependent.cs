@@ -101,9 +101,7 @@ public abstract class RatioDependent<TData> : MonoBehaviour
         }
 
         float factor = Mathf.InverseLerp(minimalRatio, clampValue, currentRatio);
-        RatioInfo newRatioInfo = new RatioInfo(isHighlyPanoramic ? RatioType.Squared : RatioType.Panoramic, factor);
-
-        return newRatioInfo;
+        return new RatioInfo(isHighlyPanoramic ? RatioType.Squared : RatioType.Panoramic, factor);
     }
 
     protected virtual TData GetDefaultData()

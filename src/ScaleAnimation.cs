@@ -14,8 +14,7 @@ public class ScaleAnimation : BaseAnimation {
 
     protected override void Calculate(float phase)
     {
-        Vector3 scale = Vector3.LerpUnclamped(from, to, scaleCurve.Evaluate(phase));
-        transform.localScale = scale;
+        transform.localScale = Vector3.LerpUnclamped(from, to, scaleCurve.Evaluate(phase));
     }
 
 }

@@ -43,8 +43,7 @@ public class SpeedUpPopUpItem : MonoBehaviour
 
     public void Refresh(UIVisualInfo info, Material material)
     {
-        int worldID = CachedPlayerData.CachedWorldID;
-        if (worldID == 0 && !IdleCoreManager.UIReader.WasSecondWorldSeen())
+        if (CachedPlayerData.CachedWorldID == 0 && !IdleCoreManager.UIReader.WasSecondWorldSeen())
             isFree = true;
         else
             isFree = false;

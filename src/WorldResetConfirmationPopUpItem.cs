@@ -32,7 +32,7 @@ public class WorldResetConfirmationPopUpItem : MonoBehaviour
     public void Refresh(double engineersCountToAddAfterReset, UIVisualInfo info, Material material, bool isVideoReset)
     {
         this.isVideoReset = isVideoReset;
-        Cash engineersCountAfterReset = new Cash(engineersCountToAddAfterReset);
+        Cash engineersCountAfterReset;
 
         Cash engineersBonusAfterReset;
         if(isVideoReset)
