@@ -53,7 +53,7 @@ public class BackButtonSupport : MonoBehaviour
 	{
 		foreach (BackButtonSupport backButtonSupport in overridingBackButtons)
 		{
-			if ((bool)backButtonSupport && backButtonSupport.isActiveAndEnabled)
+			if (backButtonSupport && backButtonSupport.isActiveAndEnabled)
 			{
 				return;
 			}

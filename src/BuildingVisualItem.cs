@@ -143,7 +143,7 @@ public class BuildingVisualItem : MonoBehaviour
                 prevSpeedLevel = DBs.CommonSettings.BuildingsIncomeSpeedBoostsLevels[nextIncomeSpeedLevelIndex - 1];
             }
 
-            nextLevelBarImageFill.fillAmount = (float)(level - prevSpeedLevel) / (float)(this.nextIncomeSpeedLevel - prevSpeedLevel);
+            nextLevelBarImageFill.fillAmount = (float)(level - prevSpeedLevel) / (this.nextIncomeSpeedLevel - prevSpeedLevel);
 
             var income = IdleCoreManager.UIReader.GetBuildingIncome(buildingID);
 
@@ -297,7 +297,7 @@ public class BuildingVisualItem : MonoBehaviour
             else
             {
                 colourIndex = index / 6; //0-5 = 0, 6-11 = 1, 12-17 = 2, 18-23 = 3
-                levelsBarImageFill.fillAmount = (float)(index % 6) / (float)(6 - 1); //0 / 5, 1 / 5, 2 / 5, 3 / 5, 4 / 5, 5 / 5
+                levelsBarImageFill.fillAmount = (float)(index % 6) / (6 - 1); //0 / 5, 1 / 5, 2 / 5, 3 / 5, 4 / 5, 5 / 5
             }
 
             RefreshLevelsBarVisuals(colourIndex);

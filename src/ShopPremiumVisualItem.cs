@@ -99,10 +99,10 @@ public class ShopPremiumVisualItem : MonoBehaviour
 
 	private bool CanAfford()
 	{
-		Cash currentCost = (Cash)RV.RV.PremiumProductCost(type);
+		Cash currentCost = RV.RV.PremiumProductCost(type);
 		if (type == PremiumShopProduct.PocketBooster)
 			currentCost = currentCost * Math.Pow(2, IdleCoreManager.UIReader.GetPocketBoosterLevel());
-		Cash premiumCash = (Cash)IdleCoreManager.UIReader.GetCurrentPremiumCash();
+		Cash premiumCash = IdleCoreManager.UIReader.GetCurrentPremiumCash();
 		return premiumCash.HasAmmount(currentCost);
 	}
 	private void UpdateBuyButton()
