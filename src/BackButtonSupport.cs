@@ -62,12 +62,12 @@ public class BackButtonSupport : MonoBehaviour
 		{
             if (button != null && button.isActiveAndEnabled && button.IsInteractable())
 			{
-				Debug.Log("BackButtonClick. Scene: " + base.gameObject.scene.name + "  Object: " + base.gameObject.name);
+				Debug.Log("BackButtonClick. Scene: " + gameObject.scene.name + "  Object: " + gameObject.name);
 				button.onClick.Invoke();
 			}
 			else if (canExitGame)
 			{
-				Debug.Log("BackButtonExitGame. Scene: " + base.gameObject.scene.name + "  Object: " + base.gameObject.name);
+				Debug.Log("BackButtonExitGame. Scene: " + gameObject.scene.name + "  Object: " + gameObject.name);
 				LocalNotificationAdapter.Instance.BeforeQuit();
 				SelbeDor.MicroAnalytics.EventUploader eventUploader = Object.FindObjectOfType<SelbeDor.MicroAnalytics.EventUploader>();
 				if (eventUploader != null)

@@ -355,8 +355,8 @@ public class BuildingVisualItem : MonoBehaviour
             }
             else
             {
-                incomeBarImageFillAnimation.gameObject.gameObject.SetActiveIfInactive();
-                incomeBarImageFill.gameObject.gameObject.SetInactiveIfActive();
+                incomeBarImageFillAnimation.gameObject.SetActiveIfInactive();
+                incomeBarImageFill.gameObject.SetInactiveIfActive();
             }
         }
         else
