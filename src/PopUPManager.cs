@@ -306,7 +306,7 @@ public class PopUPManager : Singleton<PopUPManager>
     
     void Update()
     {
-        TimeSpan dt = DateTime.UtcNow - DeviceData.LastSpeedUpPopup;
+        TimeSpan timeAfterLastSpeedUp = DateTime.UtcNow - DeviceData.LastSpeedUpPopup;
 
         if (speedUpIcon.activeSelf && DeviceData.SpeedUpDisplayedCount < 4)
         {
@@ -316,11 +316,11 @@ public class PopUPManager : Singleton<PopUPManager>
         switch (CachedPlayerData.CachedWorldID)
         {
             case 0:
-                FirstWorldUpdate(dt);
+                FirstWorldUpdate(timeAfterLastSpeedUp);
 
                 break;
             default:
-                OtherWorldUpdate(dt, CachedPlayerData.CachedWorldID);
+                OtherWorldUpdate(timeAfterLastSpeedUp, CachedPlayerData.CachedWorldID);
                 break;
 
         }

@@ -1,4 +1,4 @@
 public interface RatioInterpolable<T>
 {
-    T GetInterpolated(T d1, T d2, float factor);
+    T GetInterpolated(T from, T to, float factor);
 }

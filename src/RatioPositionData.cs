@@ -6,11 +6,11 @@ public class RatioPositionData : RatioInterpolable<RatioPositionData>
 {
     public Vector3 positionOffset;
 
-    public RatioPositionData GetInterpolated(RatioPositionData d1, RatioPositionData d2, float factor)
+    public RatioPositionData GetInterpolated(RatioPositionData from, RatioPositionData to, float factor)
     {
         return new RatioPositionData()
         {
-            positionOffset = Vector3.Lerp(d1.positionOffset, d2.positionOffset, factor),
+            positionOffset = Vector3.Lerp(from.positionOffset, to.positionOffset, factor),
         };
     }
 }

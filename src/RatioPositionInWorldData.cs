@@ -6,11 +6,11 @@ public class RatioPositionInWorldData : RatioInterpolable<RatioPositionInWorldDa
 {
 	public Vector3 positionOffset;
 
-	public RatioPositionInWorldData GetInterpolated(RatioPositionInWorldData d1, RatioPositionInWorldData d2, float factor)
+	public RatioPositionInWorldData GetInterpolated(RatioPositionInWorldData from, RatioPositionInWorldData to, float factor)
 	{
 		return new RatioPositionInWorldData
 		{
-			positionOffset = Vector3.Lerp(d1.positionOffset, d2.positionOffset, factor)
+			positionOffset = Vector3.Lerp(from.positionOffset, to.positionOffset, factor)
 		};
 	}
 }

@@ -6,11 +6,11 @@ public class RatioRectSizeData : RatioInterpolable<RatioRectSizeData>
 {
 	public Vector2 size;
 
-	public RatioRectSizeData GetInterpolated(RatioRectSizeData d1, RatioRectSizeData d2, float factor)
+	public RatioRectSizeData GetInterpolated(RatioRectSizeData from, RatioRectSizeData to, float factor)
 	{
 		return new RatioRectSizeData
 		{
-			size = Vector3.Lerp(d1.size, d2.size, factor)
+			size = Vector3.Lerp(from.size, to.size, factor)
 		};
 	}
 }

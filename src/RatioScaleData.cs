@@ -8,12 +8,12 @@ public class RatioScaleData : RatioInterpolable<RatioScaleData>
 
 	public Vector2 notUniformScale = Vector3.one;
 
-	public RatioScaleData GetInterpolated(RatioScaleData d1, RatioScaleData d2, float factor)
+	public RatioScaleData GetInterpolated(RatioScaleData from, RatioScaleData to, float factor)
 	{
 		return new RatioScaleData
 		{
-			uniformScale = Mathf.Lerp(d1.uniformScale, d2.uniformScale, factor),
-			notUniformScale = Vector2.Lerp(d1.notUniformScale, d2.notUniformScale, factor)
+			uniformScale = Mathf.Lerp(from.uniformScale, to.uniformScale, factor),
+			notUniformScale = Vector2.Lerp(from.notUniformScale, to.notUniformScale, factor)
 		};
 	}
 }
