@@ -29,21 +29,21 @@ public class PlayerDataCloudBridge : SaveLoadManager<PlayerDataCloudBridge>
 
     protected override string ResolveCloudConflict(string newerSnapshot, string olderSnapshot)
     {
-        var reader = new PlayerDataReader(olderSnapshot);
-        PlayerDataContainer container = reader.ReadData();
-        PlayerData playerData1 = new PlayerData(container);
-        PlayerDataFacade older1 = new PlayerDataFacade(playerData1);
+        var olderReader = new PlayerDataReader(olderSnapshot);
+        PlayerDataContainer olderContainer = olderReader.ReadData();
+        PlayerData olderPlayerData = new PlayerData(olderContainer);
+        PlayerDataFacade older = new PlayerDataFacade(olderPlayerData);
 
-        var reader1 = new PlayerDataReader(newerSnapshot);
-        PlayerDataContainer container2 = reader1.ReadData();
-        PlayerData playerData2 = new PlayerData(container2);
-        PlayerDataFacade newer2 = new PlayerDataFacade(playerData2);
+        var newerReader = new PlayerDataReader(newerSnapshot);
+        PlayerDataContainer newerContainer = newerReader.ReadData();
+        PlayerData newerPlayerData = new PlayerData(newerContainer);
+        PlayerDataFacade newer = new PlayerDataFacade(newerPlayerData);
 
         string cloudData = string.Empty;
 
         try
         {
-            cloudData = ResolveConflicts(older1, newer2).PlayerData.Data.ToString();
+            cloudData = ResolveConflicts(older, newer).PlayerData.Data.ToString();
         }
         catch(System.Exception e)
         {
