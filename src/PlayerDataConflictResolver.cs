@@ -3,46 +3,46 @@ public class PlayerDataConflictResolver
     public static PlayerDataFacade Resolve(PlayerDataFacade older,
         PlayerDataFacade newer, PlayerDataFacade result)
     {
-        var engineers = GetObjectWithHigherNumber(older.CommonVariables.Engineers, older,
+        var withMoreEngineers = GetObjectWithHigherNumber(older.CommonVariables.Engineers, older,
             newer.CommonVariables.Engineers, newer);
 
-        if(engineers != null)
+        if(withMoreEngineers != null)
         {
-            result = engineers;
+            result = withMoreEngineers;
         }
         else
         {
-            var worldID = GetObjectWithHigherNumber(older.CommonVariables.WorldID, older,
+            var withHigherWorldID = GetObjectWithHigherNumber(older.CommonVariables.WorldID, older,
                 newer.CommonVariables.WorldID, newer);
 
-            if(worldID != null)
+            if(withHigherWorldID != null)
             {
-                result = worldID;
+                result = withHigherWorldID;
             }
             else
             {
-                var buildingsCount = GetObjectWithHigherNumber(older.BuildingsProgressData.Count, older,
+                var withMoreBuildings = GetObjectWithHigherNumber(older.BuildingsProgressData.Count, older,
                     newer.BuildingsProgressData.Count, newer);
-                if(buildingsCount != null)
+                if(withMoreBuildings != null)
                 {
-                    result = buildingsCount;
+                    result = withMoreBuildings;
                 }
                 else
                 {
-                    var upgradesCount = GetObjectWithHigherNumber(older.UpgradesProgressData.Count, older,
+                    var withMoreUpgrades = GetObjectWithHigherNumber(older.UpgradesProgressData.Count, older,
                         newer.UpgradesProgressData.Count, newer);
 
-                    if(upgradesCount != null)
+                    if(withMoreUpgrades != null)
                     {
-                        result = upgradesCount;
+                        result = withMoreUpgrades;
                     }
                     else
                     {
-                        var cash = GetObjectWithHigherNumber(older.CommonVariables.Cash, older,
+                        var withMoreCash = GetObjectWithHigherNumber(older.CommonVariables.Cash, older,
                                    newer.CommonVariables.Cash, newer);
-                        if(cash != null)
+                        if(withMoreCash != null)
                         {
-                            result = cash;
+                            result = withMoreCash;
                         }
                         else
                         {
