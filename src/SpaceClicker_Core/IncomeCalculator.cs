@@ -81,37 +81,37 @@ namespace SpaceClicker_Core
 
 			if (secondsBetweenCalucaltions > 0.02f)
 			{
-				var buildednIds = DBs.BuildingsEconomyDB(worldID, 1, false).Buildings;
+				var buildings = DBs.BuildingsEconomyDB(worldID, 1, false).Buildings;
 
-				for (int i = 0; i < buildednIds.Count; i++)
+				for (int i = 0; i < buildings.Count; i++)
 				{
-					var timeToView = cashIncomeManagement.GetBuildingIncomeProgress(buildednIds[i].BuildingID);
-					timeToView += secondsBetweenCalucaltions;
+					var incomeProgress = cashIncomeManagement.GetBuildingIncomeProgress(buildings[i].BuildingID);
+					incomeProgress += secondsBetweenCalucaltions;
 					if (wasTimeSkipperBought)
 					{
-						timeToView += TimeSpan.FromDays(RV.RV.TimeSkipperDaysToSkip).TotalSeconds;
+						incomeProgress += TimeSpan.FromDays(RV.RV.TimeSkipperDaysToSkip).TotalSeconds;
 					}
 					if (wasClockAcceleratorBought)
 					{
-						timeToView += TimeSpan.FromMinutes(RV.RV.ClockAcceleratorMinutesToSkip).TotalSeconds;
+						incomeProgress += TimeSpan.FromMinutes(RV.RV.ClockAcceleratorMinutesToSkip).TotalSeconds;
 					}
-					timeToView += DeviceData.SkipTime;
+					incomeProgress += DeviceData.SkipTime;
 
-					double requiredTime = buildingsEconomyReader.GetBuildingIncomeRequiredTime(buildednIds[i].BuildingID,
-						CachedPlayerData.GetBuildingLevel(buildednIds[i].BuildingID));
+					double requiredTime = buildingsEconomyReader.GetBuildingIncomeRequiredTime(buildings[i].BuildingID,
+						CachedPlayerData.GetBuildingLevel(buildings[i].BuildingID));
 
-					long whole = (long)Math.Floor(timeToView / requiredTime);
-					double part = timeToView % requiredTime;
+					long whole = (long)Math.Floor(incomeProgress / requiredTime);
+					double part = incomeProgress % requiredTime;
 
 					if (whole > 0)
 					{
-						cashIncomeManagement.SetBuildingIncomeProgress(buildednIds[i].BuildingID, part);
-						Cash cashFromIncome = buildingsEconomyReader.GetBuildingIncome(buildednIds[i].BuildingID, true) * whole;
+						cashIncomeManagement.SetBuildingIncomeProgress(buildings[i].BuildingID, part);
+						Cash cashFromIncome = buildingsEconomyReader.GetBuildingIncome(buildings[i].BuildingID, true) * whole;
 						cashIncomeManagement.AddCurrentCash(cashFromIncome);
 					}
 					else
 					{
-						cashIncomeManagement.SetBuildingIncomeProgress(buildednIds[i].BuildingID, timeToView);
+						cashIncomeManagement.SetBuildingIncomeProgress(buildings[i].BuildingID, incomeProgress);
 					}
 				}
 
@@ -128,8 +128,8 @@ namespace SpaceClicker_Core
 
 		private void InvokeOfflineCalculation(double secondsBetweenCalucaltions, DateTime currentTime)
 		{
-			DateTime save = cashIncomeManagement.GetLastTimeIncomeCalculated();
-			double timePassed = (currentTime - save).TotalSeconds;
+			DateTime lastCalculationTime = cashIncomeManagement.GetLastTimeIncomeCalculated();
+			double timePassed = (currentTime - lastCalculationTime).TotalSeconds;
 			timePassed = Math.Round(timePassed);
 
 			double secondsToScore = 0;
