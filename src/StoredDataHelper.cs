@@ -109,10 +109,10 @@ public class StoredDataHelper
         int firstSpeedUpAdditionalMultiplier = 0;
         int secondSpeedUpAdditionalMultiplier = 0;
 
-        double firstSpeedUpTimeLeftInHours = StoredData.CloudData.CommonVariables.TemporaryBoostsData[0].TimeLeft;
-        double secondSpeedUpTimeLeftInHours = StoredData.CloudData.CommonVariables.TemporaryBoostsData[1].TimeLeft;
+        double firstSpeedUpTimeLeftInSeconds = StoredData.CloudData.CommonVariables.TemporaryBoostsData[0].TimeLeft;
+        double secondSpeedUpTimeLeftInSeconds = StoredData.CloudData.CommonVariables.TemporaryBoostsData[1].TimeLeft;
 
-        if (firstSpeedUpTimeLeftInHours < secondSpeedUpTimeLeftInHours)
+        if (firstSpeedUpTimeLeftInSeconds < secondSpeedUpTimeLeftInSeconds)
         {
             firstSpeedUpAdditionalMultiplier = (int)DBs.CommonSettings.CurrentFortuneWheelBonusMultiplier + 1;
             secondSpeedUpAdditionalMultiplier = DBs.CommonSettings.SpeedUpMultiplier;
@@ -122,27 +122,27 @@ public class StoredDataHelper
             firstSpeedUpAdditionalMultiplier = DBs.CommonSettings.SpeedUpMultiplier;
             secondSpeedUpAdditionalMultiplier = (int)DBs.CommonSettings.CurrentFortuneWheelBonusMultiplier + 1;
 
-            double tmp = firstSpeedUpTimeLeftInHours;
-            firstSpeedUpTimeLeftInHours = secondSpeedUpTimeLeftInHours;
-            secondSpeedUpTimeLeftInHours = tmp;
+            double tmp = firstSpeedUpTimeLeftInSeconds;
+            firstSpeedUpTimeLeftInSeconds = secondSpeedUpTimeLeftInSeconds;
+            secondSpeedUpTimeLeftInSeconds = tmp;
         }
 
-        Cash firstSpeedUpPlusIncome = plusIncome * (firstSpeedUpAdditionalMultiplier + secondSpeedUpAdditionalMultiplier) * firstSpeedUpTimeLeftInHours;
+        Cash firstSpeedUpPlusIncome = plusIncome * (firstSpeedUpAdditionalMultiplier + secondSpeedUpAdditionalMultiplier) * firstSpeedUpTimeLeftInSeconds;
 
         if (firstSpeedUpPlusIncome.Coins > leftToPay.Coins)
         {
-            return Convert.ToSingle((leftToPay.Coins / firstSpeedUpPlusIncome.Coins) * firstSpeedUpTimeLeftInHours);
+            return Convert.ToSingle((leftToPay.Coins / firstSpeedUpPlusIncome.Coins) * firstSpeedUpTimeLeftInSeconds);
         }
 
-        Cash secondSpeedUpPlusIncome = plusIncome * secondSpeedUpAdditionalMultiplier * (secondSpeedUpTimeLeftInHours - firstSpeedUpTimeLeftInHours);
+        Cash secondSpeedUpPlusIncome = plusIncome * secondSpeedUpAdditionalMultiplier * (secondSpeedUpTimeLeftInSeconds - firstSpeedUpTimeLeftInSeconds);
 
         if (firstSpeedUpPlusIncome.Coins + secondSpeedUpPlusIncome.Coins > leftToPay.Coins)
         {
-            return Convert.ToSingle(firstSpeedUpTimeLeftInHours + (leftToPay.Coins - firstSpeedUpPlusIncome.Coins) / secondSpeedUpPlusIncome.Coins * (secondSpeedUpTimeLeftInHours - firstSpeedUpTimeLeftInHours));
+            return Convert.ToSingle(firstSpeedUpTimeLeftInSeconds + (leftToPay.Coins - firstSpeedUpPlusIncome.Coins) / secondSpeedUpPlusIncome.Coins * (secondSpeedUpTimeLeftInSeconds - firstSpeedUpTimeLeftInSeconds));
         }
 
         double leftToWait = (leftToPay.Coins - (firstSpeedUpPlusIncome.Coins + secondSpeedUpPlusIncome.Coins)) / plusIncome.Coins;
 
-        return Convert.ToSingle(secondSpeedUpTimeLeftInHours + leftToWait);
+        return Convert.ToSingle(secondSpeedUpTimeLeftInSeconds + leftToWait);
     }
 }
