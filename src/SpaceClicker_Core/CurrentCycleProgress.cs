@@ -369,8 +369,8 @@ namespace SpaceClicker_Core
 
 		public string GetCurrentBuildingsLevelInformation()
 		{
-			var wordlID = GetCurrentWorldID();
-			var buildings = playerProgressData.BuildingsProgressData.Where(x => x.ID >= wordlID * 10 && x.ID < wordlID * 10 + 10);
+			var worldID = GetCurrentWorldID();
+			var buildings = playerProgressData.BuildingsProgressData.Where(x => x.ID >= worldID * 10 && x.ID < worldID * 10 + 10);
 			string data = string.Empty;
 			foreach (var item in buildings)
 			{
