@@ -109,8 +109,8 @@ public class StoredDataHelper
         int firstSpeedUpAdditionalMultiplier = 0;
         int secondSpeedUpAdditionalMultiplier = 0;
 
-        double firstSpeedUpTimeLeftInSeconds = StoredData.CloudData.CommonVariables.TemporaryBoostsData[0].TimeLeft;
-        double secondSpeedUpTimeLeftInSeconds = StoredData.CloudData.CommonVariables.TemporaryBoostsData[1].TimeLeft;
+        double firstSpeedUpTimeLeftInSeconds = StoredData.CloudData.CommonVariables.TemporaryBoostsData[(int)TemporaryBoostType.FortuneWheelBoost].TimeLeft;
+        double secondSpeedUpTimeLeftInSeconds = StoredData.CloudData.CommonVariables.TemporaryBoostsData[(int)TemporaryBoostType.SpeedUpBoost].TimeLeft;
 
         if (firstSpeedUpTimeLeftInSeconds < secondSpeedUpTimeLeftInSeconds)
         {

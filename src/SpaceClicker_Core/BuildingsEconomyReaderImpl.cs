@@ -167,7 +167,7 @@ namespace SpaceClicker_Core
         private int GetSpeedUpMultiplier()
         {
             int multiplier = 0;
-            if (currentCycleProgressReader.IsTemporaryBonusActive(1))
+            if (currentCycleProgressReader.IsTemporaryBonusActive((int)TemporaryBoostType.SpeedUpBoost))
             {
                 multiplier += DBs.CommonSettings.SpeedUpMultiplier;
             }
@@ -181,7 +181,7 @@ namespace SpaceClicker_Core
         {
             int multiplier = 0;
 
-            if (currentCycleProgressReader.IsTemporaryBonusActive(0))
+            if (currentCycleProgressReader.IsTemporaryBonusActive((int)TemporaryBoostType.FortuneWheelBoost))
             {
                 multiplier += (int) DBs.CommonSettings.CurrentFortuneWheelBonusMultiplier + 1;
             }

@@ -36,14 +36,14 @@ namespace SpaceClicker_Core
 				}
 			}
 
-			if (upgradesProgressData.Count != 61)
+			if (upgradesProgressData.Count != DBs.CommonSettings.BuildingsAmount + 1)
 			{
-				for (int i = 0; i < 61; i++)
+				for (int i = 0; i < DBs.CommonSettings.BuildingsAmount + 1; i++)
 				{
 					UpgradeProgressData upgradeProgressData = new UpgradeProgressData();
 					upgradesProgressData.Add(upgradeProgressData);
 					upgradeProgressData.UpgradeLevel = 0;
-					if (i < 60)
+					if (i < DBs.CommonSettings.BuildingsAmount)
 					{
 						upgradeProgressData.TargetID = i;
 						upgradeProgressData.UpgradeType = UpgradeType.BuildingIncomeUpgrade;

@@ -84,17 +84,17 @@ namespace SpaceClicker_Core
 
 		public bool IsFortuneWheelBonusAvtive()
 		{
-			return currentCycleProgressReader.IsTemporaryBonusActive(0);
+			return currentCycleProgressReader.IsTemporaryBonusActive((int)TemporaryBoostType.FortuneWheelBoost);
 		}
 
 		public double GetFortuneWheelBonusTimeleft()
 		{
-			return currentCycleProgressReader.GetTemporaryBonusTimeLeft(0);
+			return currentCycleProgressReader.GetTemporaryBonusTimeLeft((int)TemporaryBoostType.FortuneWheelBoost);
 		}
 
 		public double GetSpeedUpBonusTimeLeft()
 		{
-			return currentCycleProgressReader.GetTemporaryBonusTimeLeft(1);
+			return currentCycleProgressReader.GetTemporaryBonusTimeLeft((int)TemporaryBoostType.SpeedUpBoost);
 		}
 
 		public int GetPocketBoosterLevel()
