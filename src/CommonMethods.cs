@@ -209,13 +209,11 @@ public class CommonMethods : MonoBehaviour
     {
         float aspectRatio = (float)Screen.height / Screen.width;
         bool orthodoxEqual = Mathf.Approximately(aspectRatio, 2f);
-        bool is2_1 = orthodoxEqual || aspectRatio > 2;
-        return is2_1;
+        return orthodoxEqual || aspectRatio > 2;
     }
 
     public static float GetRatioFactor()
     {
-        float result = 0;
         float maxPortrait = 1f;
         float minPortrait = 1f;
         if (IsPortrait())
@@ -234,9 +232,7 @@ public class CommonMethods : MonoBehaviour
 
         float maxRange = maxPortrait - minPortrait;
         float targetRatio = maxPortrait - screenAspectRatio;
-        result = targetRatio / maxRange;
-
-        return result;
+        return targetRatio / maxRange;
     }
 
     public static int GetRandomSign()
@@ -274,11 +270,8 @@ public class CommonMethods : MonoBehaviour
 
     public static bool IsFirstVersionHigherThanSecond(string first, string second)
     {
-        var appVersionString = first;
-        var serverVersionString = second;
-
-        var appVersion = new Version(appVersionString);
-        var serverVersion = new Version(serverVersionString);
+        var appVersion = new Version(first);
+        var serverVersion = new Version(second);
 
         var result = appVersion.CompareTo(serverVersion);
         if (result > 0)
@@ -303,8 +296,7 @@ public class CommonMethods : MonoBehaviour
             "Devil", "Clutch", "Apex", "Snake", "Viper", "Bolt", "Duster", "Engine"
         };
 
-        string name = firstWordList.RandomElement() + secondWordList.RandomElement() + UnityEngine.Random.Range(10, 999);
-        return name;
+        return firstWordList.RandomElement() + secondWordList.RandomElement() + UnityEngine.Random.Range(10, 999);
     }
 
     public static DateTime ReadIndependentDate(string date)
@@ -353,8 +345,7 @@ public class CommonMethods : MonoBehaviour
 
     public static bool RandomBool(float trueProbability)
     {
-        float val = UnityEngine.Random.Range(0f, 1f);
-        return val < trueProbability;
+        return UnityEngine.Random.Range(0f, 1f) < trueProbability;
     }
 
     /// <summary>

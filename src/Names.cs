@@ -16,16 +16,14 @@ public class Names
     {
         public static string GetWorldDBSuffix(int worldID)
         {
-            string value = "_World" + worldID.ToString();
-            return value;
+            return "_World" + worldID.ToString();
         }
 
         public static string GetEconomyExperimentVariantDBSuffix(int economyVariant = 1, bool dbInit = false)
         {
             if (!dbInit)
             {
-                string value = "_v" + System.Convert.ToInt32(EconomyExperiments.Variant).ToString();
-                return value;
+                return "_v" + System.Convert.ToInt32(EconomyExperiments.Variant).ToString();
             }
 
             return "_v" + economyVariant.ToString();

@@ -72,8 +72,7 @@ public class PlayerData : ISaveable
         {
             if(item.Value != null)
             {
-                PlayerDataSerializable typed = item.Value;
-                typed.MarkAsNormalClass();
+                item.Value.MarkAsNormalClass();
             }
         }
     }

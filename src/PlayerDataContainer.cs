@@ -63,8 +63,7 @@ public class PlayerDataContainer
                 break;
 
             case TypeClass.JSONArray:
-                var jsonArray = (JSONArray)(object)value;
-                jsonData[key] = jsonArray;
+                jsonData[key] = (JSONArray)(object)value;
                 break;
 
             default:

@@ -33,8 +33,7 @@ public class StoredDataHelper
         string title = string.Empty;
         int worldId = StoredData.CloudData.CommonVariables.WorldID;
 
-        BuildingProgressData building = null;
-        building = StoredData.CloudData.BuildingsProgressData.FirstOrDefault(x => x.ID / 10 == worldId && x.Level == 0);
+        BuildingProgressData building = StoredData.CloudData.BuildingsProgressData.FirstOrDefault(x => x.ID / 10 == worldId && x.Level == 0);
 
         if (building != null)
         {

@@ -132,10 +132,7 @@ namespace SpaceClicker_Core
         /// </summary>
         private double GetBuildingIncomeMultiplier(int buildingID, UpgradeType upgradeType)
         {
-            double multiplier = 0;
-            multiplier += currentCycleProgressReader.GetUpgradeLevel(buildingID, upgradeType) * DBs.CommonSettings.UpgradeMultiplier;
-
-            return multiplier;
+            return currentCycleProgressReader.GetUpgradeLevel(buildingID, upgradeType) * DBs.CommonSettings.UpgradeMultiplier;
         }
 
         /// <summary>
@@ -143,10 +140,7 @@ namespace SpaceClicker_Core
         /// </summary>
         private double GetCashMultiplier()
         {
-            double multiplier = 0;
-            multiplier += currentCycleProgressReader.GetUpgradeLevel(0, UpgradeType.CashIncomeUpgrade) * DBs.CommonSettings.UpgradeMultiplier;
-            
-            return multiplier;
+            return currentCycleProgressReader.GetUpgradeLevel(0, UpgradeType.CashIncomeUpgrade) * DBs.CommonSettings.UpgradeMultiplier;
         }
         
         /// <summary>

@@ -105,9 +105,8 @@ namespace SpaceClicker_Core
             List<Upgrade> upgrades = new List<Upgrade>();
             foreach (UpgradeInfo info in upgradeInfos)
             {
-                int upgradeLevel = 0;
                 double cost = 0;
-                upgradeLevel = currentCycleProgressReader.GetUpgradeLevel(info.TargetID, info.UpgradeType);
+                int upgradeLevel = currentCycleProgressReader.GetUpgradeLevel(info.TargetID, info.UpgradeType);
                 // Inside the table the price is Costs[level]. Past it, the price grows by a factor
                 // of 15 per level from the last cost of the last definition in the list. For
                 // example, with last cost 100, TargetID 2, type value 1 and world 0: 100 * (2 +
@@ -122,8 +121,7 @@ namespace SpaceClicker_Core
                 upgrades.Add(new Upgrade(info.TargetID, upgradeLevel, (Cash)cost, info.UpgradeType));
             }
             // OrderBy is a stable sort, so upgrades with equal Coins keep their definition order.
-            upgrades = upgrades.OrderBy(x => x.NextLevelCost.Coins).ToList();
-            return upgrades;
+            return upgrades.OrderBy(x => x.NextLevelCost.Coins).ToList();
         }
     }
 }
