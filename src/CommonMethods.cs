@@ -227,7 +227,7 @@ public class CommonMethods : MonoBehaviour
             minPortrait = (float)3 / 4;
         }
 
-        float height = (float)Screen.height;
+        float height = Screen.height;
         float screenAspectRatio = height / Screen.width;
 
         float maxRange = maxPortrait - minPortrait;

@@ -114,7 +114,7 @@ public class DeviceData
                 if ((PlayerPrefs.HasKey(LastRateUsPopup_KEY) == false))
                     return true;
 
-                var delay = (TimeSpan)(DateTime.UtcNow - LastRateUsPopup);
+                var delay = DateTime.UtcNow - LastRateUsPopup;
                 if (WasGameRatedByUser == false && delay.TotalSeconds > DBs.CommonSettings.DelayBetweenRateUsPopups)
                     return true;
             }

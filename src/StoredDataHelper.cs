@@ -64,7 +64,7 @@ public class StoredDataHelper
 
             if (worldInfo != null)
             {
-                Cash cost = (Cash)DBs.CommonWorldSettings.WorldSettings[worldId].NextWorldUnlockCost;
+                Cash cost = DBs.CommonWorldSettings.WorldSettings[worldId].NextWorldUnlockCost;
                 unlockTime = GetNextUnlockTime(cost);
 
                 var worldName = worldInfo.WorldName;
@@ -96,7 +96,7 @@ public class StoredDataHelper
 
     private static float GetNextUnlockTime(Cash cost)
     {
-        Cash cash = (Cash)StoredData.CloudData.CommonVariables.Cash;
+        Cash cash = StoredData.CloudData.CommonVariables.Cash;
 
         Cash leftToPay = cost - cash;
 

@@ -137,7 +137,7 @@ namespace SpaceClicker_Core
 
 		public Cash GetCurrentCash()
 		{
-			return (Cash)playerProgressData.CommonVariables.Cash;
+			return playerProgressData.CommonVariables.Cash;
 		}
 
 		public void SetCurrentEngineersCount(double count)
@@ -178,7 +178,7 @@ namespace SpaceClicker_Core
 
 		public Cash GetCurrentSessionIncome()
 		{
-			return (Cash)playerProgressData.CommonVariables.SessionIncome;
+			return playerProgressData.CommonVariables.SessionIncome;
 		}
 
 		public void SetLastTimeIncomeCalculated(DateTime time)

@@ -30,7 +30,7 @@ namespace SpaceClicker_Core
 		{
 			int worldID = CachedPlayerData.CachedWorldID;
 			int bID = buildingID % 10;
-			Cash cost = (Cash)0;
+			Cash cost = 0;
 
 			if (level + count - 1 < DBs.BuildingsEconomyDB(worldID, 1, false).Buildings[bID].EconomyInfo.Count)
 			{
@@ -69,7 +69,7 @@ namespace SpaceClicker_Core
 				buildingLevelInfo = DBs.BuildingsEconomyDB(worldID, 1, false).Buildings[bID].EconomyInfo.Last();
 			}
 
-			return (Cash)buildingLevelInfo.Income;
+			return buildingLevelInfo.Income;
 		}
 		
 		public int GetBuildingAvailableUpgradesCount(int buildingID)

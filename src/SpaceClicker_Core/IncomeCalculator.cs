@@ -160,9 +160,9 @@ namespace SpaceClicker_Core
 
 			double totalIncomes = buildingsEconomyReader.GetTotalIncomes(false).Coins;
 
-			Cash addedCash = (Cash)(totalIncomes * secondsToScore);
+			Cash addedCash = totalIncomes * secondsToScore;
 			
-			cashIncomeManagement.AddCurrentCash((Cash)addedCash.Coins);
+			cashIncomeManagement.AddCurrentCash(addedCash);
 
 			cashIncomeManagement.SetLastTimeIncomeCalculated(currentTime);
 

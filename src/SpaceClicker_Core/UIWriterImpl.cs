@@ -191,7 +191,7 @@ namespace SpaceClicker_Core
         /// </summary>
         public void TryGoToNextWorld()
         {
-            Cash cashRequired = (Cash)DBs.CommonWorldSettings.WorldSettings[currentCycleProgressReader.GetCurrentWorldID()].NextWorldUnlockCost;
+            Cash cashRequired = DBs.CommonWorldSettings.WorldSettings[currentCycleProgressReader.GetCurrentWorldID()].NextWorldUnlockCost;
 
             if (currentCycleProgressReader.GetCurrentCash().HasAmmount(cashRequired))
             {

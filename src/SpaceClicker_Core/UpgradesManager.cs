@@ -118,7 +118,7 @@ namespace SpaceClicker_Core
                     double lastVal = upgradeInfos.Last().Costs.Last();
                     cost = lastVal * (info.TargetID + ((int)info.UpgradeType) * 10 * (currentWorldID + 1) + 1) * Math.Pow(15, upgradeLevel);
                 }
-                upgrades.Add(new Upgrade(info.TargetID, upgradeLevel, (Cash)cost, info.UpgradeType));
+                upgrades.Add(new Upgrade(info.TargetID, upgradeLevel, cost, info.UpgradeType));
             }
             // OrderBy is a stable sort, so upgrades with equal Coins keep their definition order.
             return upgrades.OrderBy(x => x.NextLevelCost.Coins).ToList();
