@@ -9,32 +9,32 @@ namespace SpaceClicker_Core
 {
     public struct Cash
     {
-        private double x;
+        private double coins;
 
-        public Cash(double x)
+        public Cash(double coins)
         {
-            this.x = x;
+            this.coins = coins;
         }
 
-        public double Coins { get => x; set => x = value; }
+        public double Coins { get => coins; set => coins = value; }
 
-        public static Cash operator +(Cash c1, Cash c2) => new Cash(c1.x + c2.x);
-        public static Cash operator -(Cash c1, Cash c2) => new Cash(c1.x - c2.x);
+        public static Cash operator +(Cash c1, Cash c2) => new Cash(c1.coins + c2.coins);
+        public static Cash operator -(Cash c1, Cash c2) => new Cash(c1.coins - c2.coins);
         /// <summary>
         /// Cash times Cash multiplies the raw amounts.
         /// </summary>
-        public static Cash operator *(Cash c1, Cash c2) => new Cash(c1.x * c2.x);
-        public static bool operator ==(Cash c1, Cash c2) => c1.x == c2.x;
-        public static bool operator !=(Cash c1, Cash c2) => c1.x != c2.x;
+        public static Cash operator *(Cash c1, Cash c2) => new Cash(c1.coins * c2.coins);
+        public static bool operator ==(Cash c1, Cash c2) => c1.coins == c2.coins;
+        public static bool operator !=(Cash c1, Cash c2) => c1.coins != c2.coins;
 
-        public static Cash operator +(Cash c, double d1) => new Cash(c.x + d1);
-        public static Cash operator -(Cash c, double d1) => new Cash(c.x - d1);
-        public static Cash operator *(Cash c, double d1) => new Cash(c.x * d1);
-        public static Cash operator +(Cash c, int d1) => new Cash(c.x + d1);
-        public static Cash operator -(Cash c, int d1) => new Cash(c.x - d1);
-        public static Cash operator *(Cash c, int d1) => new Cash(c.x * d1);
-        public static Cash operator *(double d1, Cash c) => new Cash(c.x * d1);
-        public static Cash operator -(Cash c) => new Cash(-c.x);
+        public static Cash operator +(Cash c, double amount) => new Cash(c.coins + amount);
+        public static Cash operator -(Cash c, double amount) => new Cash(c.coins - amount);
+        public static Cash operator *(Cash c, double amount) => new Cash(c.coins * amount);
+        public static Cash operator +(Cash c, int amount) => new Cash(c.coins + amount);
+        public static Cash operator -(Cash c, int amount) => new Cash(c.coins - amount);
+        public static Cash operator *(Cash c, int amount) => new Cash(c.coins * amount);
+        public static Cash operator *(double amount, Cash c) => new Cash(c.coins * amount);
+        public static Cash operator -(Cash c) => new Cash(-c.coins);
 
 
         public static implicit operator Cash(int v) => new Cash(v);
@@ -45,7 +45,7 @@ namespace SpaceClicker_Core
 
         public override string ToString()
         {
-            return string.Format("{0:0.00}", x);
+            return string.Format("{0:0.00}", coins);
         }
     }
     
