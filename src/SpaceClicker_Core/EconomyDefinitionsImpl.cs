@@ -8,19 +8,19 @@ namespace SpaceClicker_Core
 		public double GetBuildingIncomeTime(int buildingID, int level)
 		{
 			int worldID = CachedPlayerData.CachedWorldID;
-			int bID = buildingID % 10;
+			int buildingIndex = buildingID % 10;
 			BuildingLevelInfo buildingLevelInfo;
 
 			if (level == 0) return 0;
 
-			if (level < DBs.BuildingsEconomyDB(worldID, 1, false).Buildings[bID].EconomyInfo.Count)
+			if (level < DBs.BuildingsEconomyDB(worldID, 1, false).Buildings[buildingIndex].EconomyInfo.Count)
 			{
-				buildingLevelInfo = DBs.BuildingsEconomyDB(worldID, 1, false).Buildings[bID].EconomyInfo[level];
+				buildingLevelInfo = DBs.BuildingsEconomyDB(worldID, 1, false).Buildings[buildingIndex].EconomyInfo[level];
 			}
 			else
 			{
-				int index = DBs.BuildingsEconomyDB(worldID, 1, false).Buildings[bID].EconomyInfo.Count - 1;
-				buildingLevelInfo = DBs.BuildingsEconomyDB(worldID, 1, false).Buildings[bID].EconomyInfo[index];
+				int index = DBs.BuildingsEconomyDB(worldID, 1, false).Buildings[buildingIndex].EconomyInfo.Count - 1;
+				buildingLevelInfo = DBs.BuildingsEconomyDB(worldID, 1, false).Buildings[buildingIndex].EconomyInfo[index];
 			}
 
 			return buildingLevelInfo.Time;
@@ -29,25 +29,25 @@ namespace SpaceClicker_Core
 		public Cash GetBuildingUpgradeCost(int buildingID, int level, int count = 1)
 		{
 			int worldID = CachedPlayerData.CachedWorldID;
-			int bID = buildingID % 10;
+			int buildingIndex = buildingID % 10;
 			Cash cost = 0;
 
-			if (level + count - 1 < DBs.BuildingsEconomyDB(worldID, 1, false).Buildings[bID].EconomyInfo.Count)
+			if (level + count - 1 < DBs.BuildingsEconomyDB(worldID, 1, false).Buildings[buildingIndex].EconomyInfo.Count)
 			{
 				for (int i = 0; i < count; i++)
 				{
-					cost += DBs.BuildingsEconomyDB(worldID, 1, false).Buildings[bID].EconomyInfo[level + i].Cost;
+					cost += DBs.BuildingsEconomyDB(worldID, 1, false).Buildings[buildingIndex].EconomyInfo[level + i].Cost;
 				}
 			}
 			else
 			{
-				int index = DBs.BuildingsEconomyDB(worldID, 1, false).Buildings[bID].EconomyInfo.Count - 1;
+				int index = DBs.BuildingsEconomyDB(worldID, 1, false).Buildings[buildingIndex].EconomyInfo.Count - 1;
 
 				for (int i = 0; i < count; i++)
 				{
-					double k = Math.Pow(2, level - index + i);
-					cost.Coins += level + i < index ? DBs.BuildingsEconomyDB(worldID, 1, false).Buildings[bID].EconomyInfo[level + i].Cost :
-					                   DBs.BuildingsEconomyDB(worldID, 1, false).Buildings[bID].EconomyInfo[index].Cost * k;
+					double growthFactor = Math.Pow(2, level - index + i);
+					cost.Coins += level + i < index ? DBs.BuildingsEconomyDB(worldID, 1, false).Buildings[buildingIndex].EconomyInfo[level + i].Cost :
+					                   DBs.BuildingsEconomyDB(worldID, 1, false).Buildings[buildingIndex].EconomyInfo[index].Cost * growthFactor;
 				}
 			}
 
@@ -57,16 +57,16 @@ namespace SpaceClicker_Core
 		public Cash GetBuildingIncome(int buildingID, int level)
 		{
 			int worldID = CachedPlayerData.CachedWorldID;
-			int bID = buildingID % 10;
+			int buildingIndex = buildingID % 10;
 			BuildingLevelInfo buildingLevelInfo;
 
-			if (level < DBs.BuildingsEconomyDB(worldID, 1, false).Buildings[bID].EconomyInfo.Count)
+			if (level < DBs.BuildingsEconomyDB(worldID, 1, false).Buildings[buildingIndex].EconomyInfo.Count)
 			{
-				buildingLevelInfo = DBs.BuildingsEconomyDB(worldID, 1, false).Buildings[bID].EconomyInfo[level];
+				buildingLevelInfo = DBs.BuildingsEconomyDB(worldID, 1, false).Buildings[buildingIndex].EconomyInfo[level];
 			}
 			else
 			{
-				buildingLevelInfo = DBs.BuildingsEconomyDB(worldID, 1, false).Buildings[bID].EconomyInfo.Last();
+				buildingLevelInfo = DBs.BuildingsEconomyDB(worldID, 1, false).Buildings[buildingIndex].EconomyInfo.Last();
 			}
 
 			return buildingLevelInfo.Income;
