@@ -15,9 +15,9 @@ public class GlobalInitializer : MonoBehaviour
 
     private IEnumerator SpawnGlobals(Action onInitialized)
     {
-        globals.ForEach(v => {
-            Transform go = Instantiate(v);
-            go.SetParent(gameObject.transform);
+        globals.ForEach(prefab => {
+            Transform instance = Instantiate(prefab);
+            instance.SetParent(gameObject.transform);
         });
 
         yield return null;

@@ -101,9 +101,9 @@ public abstract class PlayerDataSerializable
         switch (PlayerDataUtilities.GetTypeClass<T>())
         {
             case TypeClass.Primitive:
-                foreach (JSONNode obj in array)
+                foreach (JSONNode node in array)
                 {
-                    result.Add(PlayerDataUtilities.ChangeType<T>(obj.Value));
+                    result.Add(PlayerDataUtilities.ChangeType<T>(node.Value));
                 }
 
                 break;

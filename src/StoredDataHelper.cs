@@ -39,9 +39,9 @@ public class StoredDataHelper
         {
             if (building.ID == 0) return null;
 
-            BuildingVisualInfo currentBuilding = DBs.BuildingsVisualInfoDB(worldId).Infos.Find(x => x.BuildingID == building.ID);
+            BuildingVisualInfo buildingVisualInfo = DBs.BuildingsVisualInfoDB(worldId).Infos.Find(x => x.BuildingID == building.ID);
 
-            if (currentBuilding != null)
+            if (buildingVisualInfo != null)
             {
                 Cash cost = IdleCoreManager.UIReader.GetBuildingUpgradeCost(building.ID, 1);
                 unlockTime = GetNextUnlockTime(cost);
@@ -50,7 +50,7 @@ public class StoredDataHelper
                 worldName = worldName.Replace(" ", string.Empty);
                 worldName = worldName.ToLower();
 
-                var buildingName = currentBuilding.Name;
+                var buildingName = buildingVisualInfo.Name;
                 buildingName = buildingName.Replace(" ", string.Empty);
                 buildingName = buildingName.Replace("'", string.Empty);
                 buildingName = buildingName.ToLower();

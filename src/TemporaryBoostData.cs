@@ -12,9 +12,9 @@ public class TemporaryBoostData : PlayerDataSerializable
     private AntiHackInt isActive = new AntiHackInt();
     private AntiHackString timeLeft = new AntiHackString();
 
-    public TemporaryBoostData(int i)
+    public TemporaryBoostData(int boostID)
     {
-        id.p_value = i;
+        id.p_value = boostID;
     }
 
     public TemporaryBoostData(SimpleJSON.JSONNode node, string key)

@@ -115,8 +115,8 @@ namespace SpaceClicker_Core
                     cost = info.Costs[upgradeLevel];
                 else
                 {
-                    double lastVal = upgradeInfos.Last().Costs.Last();
-                    cost = lastVal * (info.TargetID + ((int)info.UpgradeType) * 10 * (currentWorldID + 1) + 1) * Math.Pow(15, upgradeLevel);
+                    double lastCost = upgradeInfos.Last().Costs.Last();
+                    cost = lastCost * (info.TargetID + ((int)info.UpgradeType) * 10 * (currentWorldID + 1) + 1) * Math.Pow(15, upgradeLevel);
                 }
                 upgrades.Add(new Upgrade(info.TargetID, upgradeLevel, cost, info.UpgradeType));
             }
