@@ -54,12 +54,12 @@ public class PlayerDataConflictResolver
         }
 
         result.CommonVariables.MergeUnknownData(older.CommonVariables, newer.CommonVariables);
-        result.UpgradesProgressData = MergeUpgradesProgessDataUnknownData(result.UpgradesProgressData, older.UpgradesProgressData, newer.UpgradesProgressData);
+        result.UpgradesProgressData = MergeUpgradesProgressDataUnknownData(result.UpgradesProgressData, older.UpgradesProgressData, newer.UpgradesProgressData);
 
         return result;
     }
 
-    private static PlayerDataList<UpgradeProgressData> MergeUpgradesProgessDataUnknownData(PlayerDataList<UpgradeProgressData> result, PlayerDataList<UpgradeProgressData> older, PlayerDataList<UpgradeProgressData> newer)
+    private static PlayerDataList<UpgradeProgressData> MergeUpgradesProgressDataUnknownData(PlayerDataList<UpgradeProgressData> result, PlayerDataList<UpgradeProgressData> older, PlayerDataList<UpgradeProgressData> newer)
     {
         for(int i = 0; i < result.Count; i++)
         {

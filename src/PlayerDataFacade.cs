@@ -32,7 +32,7 @@ public class PlayerDataFacade
 
     private CommonVariables defaultCommonVariables;
     private PlayerDataList<BuildingProgressData> defaultBuildingsProgressData;
-    private PlayerDataList<UpgradeProgressData> defaultUpgragesProgressData;
+    private PlayerDataList<UpgradeProgressData> defaultUpgradesProgressData;
     private PlayerDataList<int> defaultInAppPurchasesData;
 
     public PlayerDataFacade(PlayerData playerData)
@@ -41,7 +41,7 @@ public class PlayerDataFacade
 
         defaultCommonVariables = new CommonVariables();
         defaultBuildingsProgressData = new PlayerDataList<BuildingProgressData>();
-        defaultUpgragesProgressData = new PlayerDataList<UpgradeProgressData>();
+        defaultUpgradesProgressData = new PlayerDataList<UpgradeProgressData>();
         defaultInAppPurchasesData = new PlayerDataList<int>();
     }
 
@@ -69,7 +69,7 @@ public class PlayerDataFacade
 
     public PlayerDataList<UpgradeProgressData> UpgradesProgressData
     {
-        get => playerData.GetValue(KEY_UPGRADES_PROGRESS_DATA, defaultUpgragesProgressData);
+        get => playerData.GetValue(KEY_UPGRADES_PROGRESS_DATA, defaultUpgradesProgressData);
         set => playerData.SetValue(KEY_UPGRADES_PROGRESS_DATA, value);
     }
 

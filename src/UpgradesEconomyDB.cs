@@ -24,20 +24,20 @@ public class UpgradesEconomyDB : ScriptableObject
         double cost = 0;
         var upgradeType = UpgradeType.None;
         int targetID;
-        for (int coloumn = 1; coloumn < data.GetLength(1) - 1; coloumn++)
+        for (int column = 1; column < data.GetLength(1) - 1; column++)
         {
-            data[0, coloumn] = RemoveCommas(data[0, coloumn]);
-            data[1, coloumn] = RemoveCommas(data[1, coloumn]);
-            data[2, coloumn] = RemoveCommas(data[2, coloumn]);
-            data[3, coloumn] = RemoveCommas(data[3, coloumn]);
+            data[0, column] = RemoveCommas(data[0, column]);
+            data[1, column] = RemoveCommas(data[1, column]);
+            data[2, column] = RemoveCommas(data[2, column]);
+            data[3, column] = RemoveCommas(data[3, column]);
 
-            upgradeType = GetUpgradeType(data[0, coloumn]);
-            targetID = GetTargetID(data[1, coloumn]);
+            upgradeType = GetUpgradeType(data[0, column]);
+            targetID = GetTargetID(data[1, column]);
             if (upgradeType == UpgradeType.CashIncomeUpgrade)
             {
                 targetID = targetID + worldID * 10;
             }
-            double.TryParse(data[3, coloumn], out cost);
+            double.TryParse(data[3, column], out cost);
             var upgradeInfo = upgradesInfo.Find(x => x.TargetID == targetID && x.UpgradeType == upgradeType);
             if (upgradeInfo == null)
             {

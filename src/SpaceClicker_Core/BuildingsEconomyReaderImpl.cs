@@ -64,14 +64,14 @@ namespace SpaceClicker_Core
 
             // The two upgrade bonuses are added into one factor rather than multiplied, e.g. a
             // building bonus of 0.4 and a cash bonus of 0.2 give 1 + 0.4 + 0.2 = 1.6.
-            double permamentMultipliersSum = 1;
+            double permanentMultipliersSum = 1;
             double buildingIncomeMultiplier = GetBuildingIncomeMultiplier(buildingID, UpgradeType.BuildingIncomeUpgrade);
             double cashMultiplier = GetCashMultiplier();
-            double engineersMultiplier = GetEngineershMultiplier();
+            double engineersMultiplier = GetEngineersMultiplier();
 
-            permamentMultipliersSum += buildingIncomeMultiplier + cashMultiplier;
-            resultingBuildingMultipliers *= permamentMultipliersSum;
-            // Engineers multiply separately, and GetEngineershMultiplier already includes its own
+            permanentMultipliersSum += buildingIncomeMultiplier + cashMultiplier;
+            resultingBuildingMultipliers *= permanentMultipliersSum;
+            // Engineers multiply separately, and GetEngineersMultiplier already includes its own
             // base of 1.
             resultingBuildingMultipliers *= engineersMultiplier;
 
@@ -146,7 +146,7 @@ namespace SpaceClicker_Core
         /// <summary>
         /// Starts at 1, so with no engineers this factor leaves income unchanged.
         /// </summary>
-        private double GetEngineershMultiplier()
+        private double GetEngineersMultiplier()
         {
             double multiplier = 1;
             double engineersCount = currentCycleProgressReader.GetCurrentEngineersCount();
