@@ -16,7 +16,7 @@ namespace SelbeDor.MicroAnalytics
 
 		IMicroNative microNative;
 
-		bool initiliazed;
+		bool initialized;
 
 		void Awake()
 		{
@@ -42,7 +42,7 @@ namespace SelbeDor.MicroAnalytics
 				if (!PlatformRecognition.IsEditor)
 				{
 					microNative.ClearAlarmAndInit(analyticsUrl);
-					initiliazed = true;
+					initialized = true;
 				}
 
 				StartCoroutine(UploadMicroAnalyticsPack());
@@ -51,7 +51,7 @@ namespace SelbeDor.MicroAnalytics
 
 		public void BeforeQuit()
 		{
-			if (isEnabled && initiliazed)
+			if (isEnabled && initialized)
 			{
 				TrySendPacket(true);
 				if (!PlatformRecognition.IsEditor)
@@ -63,7 +63,7 @@ namespace SelbeDor.MicroAnalytics
 
 		private void OnApplicationPause(bool pause)
 		{
-			if (isEnabled && initiliazed)
+			if (isEnabled && initialized)
 			{
 				if (pause)
 				{
