@@ -85,19 +85,19 @@ public class CAHelper : Singleton<CAHelper>
 		}
 	}
 
-	public void ReportDollarsSpent(int ammount)
+	public void ReportDollarsSpent(int amount)
 	{  
-		int adHowMuchDollars = ammount;
+		int dollarsToReport = amount;
 
-		while(dollarsSpentReported < 10 && adHowMuchDollars > 0)
+		while(dollarsSpentReported < 10 && dollarsToReport > 0)
 		{
 			ReportOneDollarSpent(); 
-			adHowMuchDollars--;
+			dollarsToReport--;
 		}
 
-		if(adHowMuchDollars > 0)
+		if(dollarsToReport > 0)
 		{
-			dollarsInQueue += adHowMuchDollars;
+			dollarsInQueue += dollarsToReport;
 
 			if(dollarsQueueCor == null)
 			{

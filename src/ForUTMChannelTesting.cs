@@ -17,10 +17,10 @@ public class ForUTMChannelTesting : MonoBehaviour
 		Firebase.DynamicLinks.DynamicLinks.DynamicLinkReceived -= OnDynamicLink;
 	}
 
-	void OnDynamicLink(object arg1, Firebase.DynamicLinks.ReceivedDynamicLinkEventArgs args)
+	void OnDynamicLink(object sender, Firebase.DynamicLinks.ReceivedDynamicLinkEventArgs args)
 	{
 		var receivedDynamicLink = args;
 		Debug.LogWarning("XXXXXXXXXXXXXX");
-		Debug.LogFormat("Received dynamic link {0} ;;; {1}", receivedDynamicLink.ReceivedDynamicLink.Url.OriginalString, arg1.ToString());
+		Debug.LogFormat("Received dynamic link {0} ;;; {1}", receivedDynamicLink.ReceivedDynamicLink.Url.OriginalString, sender.ToString());
 	}
 }

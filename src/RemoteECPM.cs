@@ -55,10 +55,10 @@ public class RemoteECPM : MonoBehaviour
 	private void Start()
 	{
 		SubscribeReporters();
-		TimeSpan timeSpan = DateTime.UtcNow - DeviceData.EcpmDownloadedDate;
-		if (timeSpan.TotalSeconds > 86400.0)
+		TimeSpan sinceLastDownload = DateTime.UtcNow - DeviceData.EcpmDownloadedDate;
+		if (sinceLastDownload.TotalSeconds > 86400.0)
 		{
-			Debug.Log("ECPM: Start to download ECPM ; seconds from last downloading :  " + timeSpan.TotalSeconds);
+			Debug.Log("ECPM: Start to download ECPM ; seconds from last downloading :  " + sinceLastDownload.TotalSeconds);
 			countryRequest.SendRequest(RV.RV.CountryURL);
 		}
 	}
@@ -68,17 +68,17 @@ public class RemoteECPM : MonoBehaviour
 		AdAdapter.Instance.OnIntersistialStarted += delegate
 		{
 			float ecpmStatic = DeviceData.EcpmStatic;
-			float num = ecpmStatic / 1000f;
-			float num2 = RV.RV.EcpmStaticGlobalModifier;
-			float revenue = num * num2;
+			float revenuePerImpression = ecpmStatic / 1000f;
+			float globalModifier = RV.RV.EcpmStaticGlobalModifier;
+			float revenue = revenuePerImpression * globalModifier;
 			SelbeDor.Transaction.Ecpm.Interstitial.LogTransaction(revenue, DeviceData.EcpmCountryCode, DeviceData.HerokuHttpCode, DeviceData.S3StaticHttpCode);
 		};
 		AdAdapter.Instance.OnRewardedVideoStarted += delegate
 		{
-			float ecpmStatic = DeviceData.EcpmRewarded;
-			float num = ecpmStatic / 1000f;
-			float num2 = RV.RV.EcpmRewardedGlobalModifier;
-			float revenue = num * num2;
+			float ecpmRewarded = DeviceData.EcpmRewarded;
+			float revenuePerImpression = ecpmRewarded / 1000f;
+			float globalModifier = RV.RV.EcpmRewardedGlobalModifier;
+			float revenue = revenuePerImpression * globalModifier;
 			SelbeDor.Transaction.Ecpm.RewardedVideo.LogTransaction(revenue, DeviceData.EcpmCountryCode, DeviceData.HerokuHttpCode, DeviceData.S3VideoHttpCode);
 		};
 	}
@@ -89,10 +89,10 @@ public class RemoteECPM : MonoBehaviour
 		bool flag = countryRequest.p_error == HttpRequest.RequestError.NONE;
 		if (flag)
 		{
-			string text = ExtractAndDecodeField(countryRequest.p_fileData, countrySecretPass, "country");
-			DeviceData.EcpmCountryCode = text;
-			staticRequest.SendRequest(GetLink(AdType.Interstitial, text));
-			videoRequest.SendRequest(GetLink(AdType.RewardedVideo, text));
+			string countryCode = ExtractAndDecodeField(countryRequest.p_fileData, countrySecretPass, "country");
+			DeviceData.EcpmCountryCode = countryCode;
+			staticRequest.SendRequest(GetLink(AdType.Interstitial, countryCode));
+			videoRequest.SendRequest(GetLink(AdType.RewardedVideo, countryCode));
 			DeviceData.HerokuHttpCode = countryRequest.p_httpResponseCode;
 		}
 		else
@@ -146,8 +146,8 @@ public class RemoteECPM : MonoBehaviour
 	private float ExtractEcpm(byte[] httpBytes, float modifierVal)
 	{
 		float result;
-		string s = ExtractAndDecodeField(httpBytes, ecpmSecretPass, "ecpm");
-		bool flag = float.TryParse(s, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out result);
+		string ecpmText = ExtractAndDecodeField(httpBytes, ecpmSecretPass, "ecpm");
+		bool flag = float.TryParse(ecpmText, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out result);
 		if (flag)
 		{
 			Debug.Log("ECPM: Ecpm decoded : " + result + " : will multiply by " + modifierVal);
@@ -162,11 +162,11 @@ public class RemoteECPM : MonoBehaviour
 		try
 		{
 			string jsonString = Encoding.UTF8.GetString(httpBytes);
-			JSONNode jSONNode = JSONNode.Parse(jsonString);
-			string pepper = jSONNode["pepper"].Value;
-			string salt = jSONNode["salt"].Value;
-			string text = jSONNode[fieldKey].Value;
-			string decryptedBase64Value = VigenereCipher.Decode(FromBase64(text), salt + secretPass);
+			JSONNode rootNode = JSONNode.Parse(jsonString);
+			string pepper = rootNode["pepper"].Value;
+			string salt = rootNode["salt"].Value;
+			string encodedValue = rootNode[fieldKey].Value;
+			string decryptedBase64Value = VigenereCipher.Decode(FromBase64(encodedValue), salt + secretPass);
 			string text2 = decryptedBase64Value.Replace(pepper, string.Empty);
 			return text2;
 		}
@@ -180,10 +180,10 @@ public class RemoteECPM : MonoBehaviour
 	private string GetLink(AdType adType, string countryCode)
 	{
 		string baseEcpmURL = RV.RV.BaseEcpmURL;
-		string text = baseEcpmURL.CombineUrl(gameFolder);
-		text = text.CombineUrl(PlatformRecognition.IsAndroidDevice ? "android" : "ios");
-		text = text.CombineUrl(adType.ToString());
-		return text.CombineUrl(countryCode + ".json");
+		string link = baseEcpmURL.CombineUrl(gameFolder);
+		link = link.CombineUrl(PlatformRecognition.IsAndroidDevice ? "android" : "ios");
+		link = link.CombineUrl(adType.ToString());
+		return link.CombineUrl(countryCode + ".json");
 	}
 
 	private string FromBase64(string encodedUTF8Uri)

@@ -57,13 +57,13 @@ public class TimeCounterAndRetentionReporter : MonoBehaviour
         TimeSpan lastRetentionReportedTS = LastTimeReportedRetention - DeviceData.InstallTime;
         TimeSpan nowTS = DateTime.Now - DeviceData.InstallTime;
 
-        int[] day = { 0, 1, 2, 3, 5, 7, 10, 14 };
+        int[] retentionDays = { 0, 1, 2, 3, 5, 7, 10, 14 };
 
-        foreach (var d in day)
+        foreach (var day in retentionDays)
         {
-            if (lastRetentionReportedTS.Days < d && nowTS.Days >= d)
+            if (lastRetentionReportedTS.Days < day && nowTS.Days >= day)
             {
-                CAHelper.Instance.ReportRetention(d);
+                CAHelper.Instance.ReportRetention(day);
             }
         }
 

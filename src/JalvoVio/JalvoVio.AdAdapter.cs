@@ -153,7 +153,7 @@ namespace JalvoVio
         {
             if (onEndedCustomCallback == null)
             {
-                onEndedCustomCallback = delegate(bool a) {  };
+                onEndedCustomCallback = delegate(bool wasFullyWatched) {  };
                 Debug.LogError("Empty callback in RewardedVideo");
             }
 

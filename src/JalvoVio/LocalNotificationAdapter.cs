@@ -67,17 +67,17 @@ public class LocalNotificationAdapter : Singleton<LocalNotificationAdapter>
                 return;
             }
             notificationManager.CancelAllLocalNotifications();
-            List<int> list = new List<int>(this.notificationEverySeconds);
-            double num = (DeviceData.NotificationDate - DateTime.UtcNow).TotalSeconds;
-            if (num > 10.0)
+            List<int> notificationTimes = new List<int>(this.notificationEverySeconds);
+            double secondsToNotificationDate = (DeviceData.NotificationDate - DateTime.UtcNow).TotalSeconds;
+            if (secondsToNotificationDate > 10.0)
             {
-                int secondsInt = Convert.ToInt32(num);
-                list = (from v in list
+                int secondsInt = Convert.ToInt32(secondsToNotificationDate);
+                notificationTimes = (from v in notificationTimes
                         select v + secondsInt).ToList();
-                list.Insert(0, secondsInt);
+                notificationTimes.Insert(0, secondsInt);
             }
             int index = 1;
-            foreach (int time in list)
+            foreach (int time in notificationTimes)
             {
                 NotificationData.Data? data = this.notificationData.GetRandomData();
                 if (data.HasValue && time > 10)

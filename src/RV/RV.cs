@@ -113,11 +113,11 @@ namespace RV
         {
             if (RVPlugin.IsInitialized)
             {
-                ConfigValue val = FirebaseRemoteConfig.GetValue(key);
+                ConfigValue configValue = FirebaseRemoteConfig.GetValue(key);
 
                 if (RVPlugin.IsRemoteConfig)
                 {
-                    return new RVData(val.StringValue, defaultValue);
+                    return new RVData(configValue.StringValue, defaultValue);
                 }
                 else
                 {
