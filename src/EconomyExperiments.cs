@@ -26,8 +26,7 @@ public class EconomyExperiments : Singleton<EconomyExperiments>
     protected override void Awakened()
     {
         playerData = StoredData.CloudData;
-        EconomyVariant variant = LoadVariant();
-        EconomyExperiments.Instance.variant = variant;
+        EconomyExperiments.Instance.variant = LoadVariant();
     }
 
     public static EconomyVariant Variant

@@ -19,8 +19,7 @@ public class ForUTMChannelTesting : MonoBehaviour
 
 	void OnDynamicLink(object sender, Firebase.DynamicLinks.ReceivedDynamicLinkEventArgs args)
 	{
-		var receivedDynamicLink = args;
 		Debug.LogWarning("XXXXXXXXXXXXXX");
-		Debug.LogFormat("Received dynamic link {0} ;;; {1}", receivedDynamicLink.ReceivedDynamicLink.Url.OriginalString, sender.ToString());
+		Debug.LogFormat("Received dynamic link {0} ;;; {1}", args.ReceivedDynamicLink.Url.OriginalString, sender.ToString());
 	}
 }

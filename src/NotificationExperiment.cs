@@ -21,8 +21,7 @@ public class NotificationExperiment : Singleton<NotificationExperiment>
     protected override void Awakened()
     {
         playerData = StoredData.CloudData;
-        NotificationExperimentVariant variant = LoadVariant();
-        NotificationExperiment.Instance.variant = variant;
+        NotificationExperiment.Instance.variant = LoadVariant();
     }
 
     public static NotificationExperimentVariant Variant

@@ -25,8 +25,7 @@ public class NotificationVisualisationExperiment : Singleton<NotificationVisuali
     protected override void Awakened()
     {
         playerData = StoredData.CloudData;
-        NotificationVisualisationExperimentVariant variant = LoadVariant();
-        NotificationVisualisationExperiment.Instance.variant = variant;
+        NotificationVisualisationExperiment.Instance.variant = LoadVariant();
 
 		Debug.Log("NotificationVisualisationExperiment: " + NotificationVisualisationExperiment.Instance.variant);
     }

@@ -24,8 +24,7 @@ public class OnboardingSpeedUpFrequencyExperiment : Singleton<OnboardingSpeedUpF
     protected override void Awakened()
     {
         playerData = StoredData.CloudData;
-        OnboardingSpeedUpFrequencyExperimentVariant variant = LoadVariant();
-        OnboardingSpeedUpFrequencyExperiment.Instance.variant = variant;
+        OnboardingSpeedUpFrequencyExperiment.Instance.variant = LoadVariant();
     }
 
     public static OnboardingSpeedUpFrequencyExperimentVariant Variant

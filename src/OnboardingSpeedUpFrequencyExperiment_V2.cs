@@ -25,8 +25,7 @@ public class OnboardingSpeedUpFrequencyExperiment_V2 : Singleton<OnboardingSpeed
     protected override void Awakened()
     {
         playerData = StoredData.CloudData;
-        OnboardingSpeedUpFrequencyExperimentVariant_V2 variant = LoadVariant();
-        OnboardingSpeedUpFrequencyExperiment_V2.Instance.variant = variant;
+        OnboardingSpeedUpFrequencyExperiment_V2.Instance.variant = LoadVariant();
     }
 
     public static OnboardingSpeedUpFrequencyExperimentVariant_V2 Variant

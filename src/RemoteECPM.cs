@@ -85,9 +85,7 @@ public class RemoteECPM : MonoBehaviour
 
 	private void OnCountryRequestFinished()
 	{
-		string p_errorMessage = countryRequest.p_errorMessage;
-		bool flag = countryRequest.p_error == HttpRequest.RequestError.NONE;
-		if (flag)
+		if (countryRequest.p_error == HttpRequest.RequestError.NONE)
 		{
 			string countryCode = ExtractAndDecodeField(countryRequest.p_fileData, countrySecretPass, "country");
 			DeviceData.EcpmCountryCode = countryCode;
@@ -97,7 +95,7 @@ public class RemoteECPM : MonoBehaviour
 		}
 		else
 		{
-			Debug.LogWarning("ECPM: Cannot download json with Country info: withError:: " + p_errorMessage);
+			Debug.LogWarning("ECPM: Cannot download json with Country info: withError:: " + countryRequest.p_errorMessage);
 			if (rerequestCounter++ < 3)
 			{
 				StartCoroutine(WaitAndRerequestCountry());
@@ -113,9 +111,7 @@ public class RemoteECPM : MonoBehaviour
 
 	private void OnEcpmStaticRequestFinished()
 	{
-		string p_errorMessage = staticRequest.p_errorMessage;
-		bool flag = staticRequest.p_error == HttpRequest.RequestError.NONE;
-		if (flag)
+		if (staticRequest.p_error == HttpRequest.RequestError.NONE)
 		{
 			DeviceData.EcpmDownloadedDate = DateTime.UtcNow;
 			DeviceData.EcpmStatic = ExtractEcpm(staticRequest.p_fileData, RV.RV.EcpmStaticGlobalModifier);
@@ -123,15 +119,13 @@ public class RemoteECPM : MonoBehaviour
 		}
 		else
 		{
-			Debug.LogWarning("ECPM: Cannot download json with Static ECPM info: withError:: " + p_errorMessage);
+			Debug.LogWarning("ECPM: Cannot download json with Static ECPM info: withError:: " + staticRequest.p_errorMessage);
 		}
 	}
 
 	private void OnEcpmRewardedRequestFinished()
 	{
-		string p_errorMessage = videoRequest.p_errorMessage;
-		bool flag = videoRequest.p_error == HttpRequest.RequestError.NONE;
-		if (flag)
+		if (videoRequest.p_error == HttpRequest.RequestError.NONE)
 		{
 			DeviceData.EcpmDownloadedDate = DateTime.UtcNow;
 			DeviceData.EcpmRewarded = ExtractEcpm(videoRequest.p_fileData, RV.RV.EcpmRewardedGlobalModifier);
@@ -139,7 +133,7 @@ public class RemoteECPM : MonoBehaviour
 		}
 		else
 		{
-			Debug.LogWarning("ECPM: Cannot download json with Rewarded ECPM info: withError:: " + p_errorMessage);
+			Debug.LogWarning("ECPM: Cannot download json with Rewarded ECPM info: withError:: " + videoRequest.p_errorMessage);
 		}
 	}
 
@@ -147,8 +141,7 @@ public class RemoteECPM : MonoBehaviour
 	{
 		float result;
 		string ecpmText = ExtractAndDecodeField(httpBytes, ecpmSecretPass, "ecpm");
-		bool flag = float.TryParse(ecpmText, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out result);
-		if (flag)
+		if (float.TryParse(ecpmText, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out result))
 		{
 			Debug.Log("ECPM: Ecpm decoded : " + result + " : will multiply by " + modifierVal);
 			return result;
@@ -167,8 +160,7 @@ public class RemoteECPM : MonoBehaviour
 			string salt = rootNode["salt"].Value;
 			string encodedValue = rootNode[fieldKey].Value;
 			string decryptedBase64Value = VigenereCipher.Decode(FromBase64(encodedValue), salt + secretPass);
-			string text2 = decryptedBase64Value.Replace(pepper, string.Empty);
-			return text2;
+			return decryptedBase64Value.Replace(pepper, string.Empty);
 		}
 		catch (Exception ex)
 		{
@@ -179,8 +171,7 @@ public class RemoteECPM : MonoBehaviour
 
 	private string GetLink(AdType adType, string countryCode)
 	{
-		string baseEcpmURL = RV.RV.BaseEcpmURL;
-		string link = baseEcpmURL.CombineUrl(gameFolder);
+		string link = RV.RV.BaseEcpmURL.CombineUrl(gameFolder);
 		link = link.CombineUrl(PlatformRecognition.IsAndroidDevice ? "android" : "ios");
 		link = link.CombineUrl(adType.ToString());
 		return link.CombineUrl(countryCode + ".json");

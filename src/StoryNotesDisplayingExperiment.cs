@@ -11,9 +11,7 @@ public class StoryNotesDisplayingExperiment : Singleton<StoryNotesDisplayingExpe
     {
         playerData = StoredData.CloudData;
 
-        StoryNotesDisplayingExperimentVariant varaint = LoadVariant();
-
-        Singleton<StoryNotesDisplayingExperiment>.Instance.variant = varaint;
+        Singleton<StoryNotesDisplayingExperiment>.Instance.variant = LoadVariant();
     }
 
     public static StoryNotesDisplayingExperimentVariant Variant { get => Singleton<StoryNotesDisplayingExperiment>.Instance.variant; }
