@@ -56,7 +56,7 @@ public class RemoteECPM : MonoBehaviour
 	{
 		SubscribeReporters();
 		TimeSpan sinceLastDownload = DateTime.UtcNow - DeviceData.EcpmDownloadedDate;
-		if (sinceLastDownload.TotalSeconds > 86400.0)
+		if (sinceLastDownload.TotalSeconds > ONE_DAY)
 		{
 			Debug.Log("ECPM: Start to download ECPM ; seconds from last downloading :  " + sinceLastDownload.TotalSeconds);
 			countryRequest.SendRequest(RV.RV.CountryURL);
@@ -96,7 +96,7 @@ public class RemoteECPM : MonoBehaviour
 		else
 		{
 			Debug.LogWarning("ECPM: Cannot download json with Country info: withError:: " + countryRequest.p_errorMessage);
-			if (rerequestCounter++ < 3)
+			if (rerequestCounter++ < REREQUEST_TRIES)
 			{
 				StartCoroutine(WaitAndRerequestCountry());
 			}
@@ -105,7 +105,7 @@ public class RemoteECPM : MonoBehaviour
 
 	private IEnumerator WaitAndRerequestCountry()
 	{
-		yield return CommonMethods.WaitForUnscaledSeconds(60f);
+		yield return CommonMethods.WaitForUnscaledSeconds(REREQUEST_AFTER_SEC);
 		countryRequest.SendRequest(RV.RV.CountryURL);
 	}
 
