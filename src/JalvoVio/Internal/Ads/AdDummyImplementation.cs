@@ -45,8 +45,8 @@ namespace JalvoVio.Internal.Ads
 
         void IRewardAd.ShowRewardAd(string placement, Action<bool> onFinishCallback)
         {
-            onFinishCallback(UnityEngine.Random.Range(0f, 1f) < 0.5 ? true : false);
-            SetRewardAdReady(UnityEngine.Random.Range(0f, 1f) < 0.75 ? true : false);
+            onFinishCallback(UnityEngine.Random.Range(0f, 1f) < 0.5);
+            SetRewardAdReady(UnityEngine.Random.Range(0f, 1f) < 0.75);
         }
         void IAdEvents.InitSdk(string intersistialId, string bannerId)
         {
