@@ -22,7 +22,7 @@ namespace RV
         {
             get
             {
-                List<int> time = new List<int>();
+                List<int> seconds = new List<int>();
 
                 try
                 {
@@ -33,7 +33,7 @@ namespace RV
                     {
                         if (!string.IsNullOrEmpty(word))
                         {
-                            time.Add(int.Parse(word));
+                            seconds.Add(int.Parse(word));
                         }
                     }
                 }
@@ -42,7 +42,7 @@ namespace RV
                     Debug.LogWarning(e.Message);
                 }
 
-                return time;
+                return seconds;
             }
         }
 
